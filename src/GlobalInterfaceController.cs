@@ -24,21 +24,22 @@ public class GlobalInterfaceController : MonoBehaviour
     private void Awake()
 
     {
-        Panel_interface_PC_WebGL.SetActive(true);
-        Panel_interface_Android.SetActive(false);
+        bool android = Application.platform == RuntimePlatform.Android;
+        Panel_interface_PC_WebGL.SetActive(!android);
+        Panel_interface_Android.SetActive(android);
         GetComponent<CanvasScaler>().matchWidthOrHeight = 1.0f;
-        Current_panel = Panel_interface_PC_WebGL;
-        current_interface_controller = contr_PC;
+        Current_panel = android ? Panel_interface_Android : Panel_interface_PC_WebGL;
+        current_interface_controller = android ? (InterfaceMenuController)contr_Android : contr_PC;
     }
     void Start()
     {
     }
 
-    void Update()
+    void OnGUI()
     {
-        // Ctrl and Alt held together toggle the current menu panel and the profile display. Update
-        // reads Event.current, so this depends on an event being present when it runs.
-        if (Event.current.modifiers==(EventModifiers.Control | EventModifiers.Alt))
+        // Ctrl and Alt held together with a key down toggle the current menu panel and the
+        // profile display.
+        if (Event.current.type == EventType.KeyDown && Event.current.modifiers==(EventModifiers.Control | EventModifiers.Alt))
         {
             if (Current_panel.activeSelf)
             {
@@ -56,7 +57,7 @@ public class GlobalInterfaceController : MonoBehaviour
     //Permet aux controllers de retourner au menu le nom de la scène de login selon sa nature
     public string get_nom_scene_login()
     {
-        // Runs Awake again when the controller is not set yet, so the PC controller is selected
+        // Runs Awake again when the controller is not set yet, so the interface is selected
         // before the type check.
         if(current_interface_controller==null)
         {

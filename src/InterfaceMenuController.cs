@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Sfs2X.Util;
 using UnityEngine.UI;
 
 

@@ -405,7 +405,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 	}
 
 	public override GameObject get_mumble_object() {
-		return gameObject.GetComponent<InterfaceChatController> ().Mumble_component;
+		return gameObject.GetComponent<ChatController> ().Mumble_component;
 	}
 
 	public override void ButtonClicked(string nom) {

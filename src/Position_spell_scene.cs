@@ -64,7 +64,7 @@ public class Liste_Position_spell_scene {
 				Spell_monture monture = spell_scene.spell;
 				if (monture != null) {
 					// instancier le spell
-					Player_properties curr_player_prop = new Player_properties (instance.get_local_player ().transform.gameObject, StaticSwitches.sfs_id, StaticSwitches.avatarName, StaticSwitches.avatarType, StaticSwitches.avatarGenre);
+					Player_properties curr_player_prop = new Player_properties (instance.get_local_player ().transform.gameObject, StaticSwitches.sfs_id, StaticSwitches.avatarName, StaticSwitches.levelCode, StaticSwitches.avatarGenre);
 					// particulesOn is false, so restored mounts appear without the spawn
 					// particles.
 					Spell_properties spell_prop = new Spell_properties(spell_scene.pos_spell, 0, false);

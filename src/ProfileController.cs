@@ -1,6 +1,5 @@
 using SimpleFileBrowser;
 using Sfs2X;
-using Sfs2X.Entities.Variables;
 using System.Collections;
 using System.IO;
 using UnityEngine;
@@ -324,29 +323,15 @@ public class ProfileController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Starts the upload and then deletes the resized local copy; the coroutine reads the file in a
-    /// later step.
+    /// Online, starts the upload; the coroutine deletes the resized local copy once it has read it.
     /// </summary>
     public void upload_photo_sur_server()
     {
-        if (!chemin_photo.Equals(string.Empty))
+        if (!chemin_photo.Equals(string.Empty) && !StaticSwitches.mode_monoplayer)
         {
             string url = smartFox.HttpUploadURI;
 
             UploadFile(chemin_photo, url);
-
-            try
-            {
-                if (File.Exists(chemin_photo))
-                {
-                    // If file found, delete it    
-                    File.Delete(chemin_photo);
-                }
-            }
-            catch (IOException)
-            {
-                
-            }
         }
     }
 
@@ -404,7 +389,7 @@ public class ProfileController : MonoBehaviour {
         GameObject PanelPlayerProfil = imc.get_panel_player_profile();
         if (PanelPlayerProfil != null)
         {
-            PicturePlayersController ppc = PanelPlayerProfil.GetComponentInChildren<PicturePlayersController>();
+            PicturePlayersController ppc = PanelPlayerProfil.GetComponentInChildren<PicturePlayersController>(true);
             ppc.afficher_photo_profil(image_profile_sprite, StaticSwitches.avatarName);
             
         }
@@ -461,6 +446,18 @@ public class ProfileController : MonoBehaviour {
         {
             Debug.Log("Open file error: " + localFile.error);
             yield break; // stop the coroutine here
+        }
+        try
+        {
+            if (File.Exists(localFileName))
+            {
+                // If file found, delete it    
+                File.Delete(localFileName);
+            }
+        }
+        catch (IOException)
+        {
+            
         }
         WWWForm postForm = new WWWForm();
 

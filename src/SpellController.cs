@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Sfs2X;
-using Sfs2X.Util;
 using Sfs2X.Entities.Data;
 using Sfs2X.Entities;
 using Sfs2X.Core;
@@ -73,11 +72,11 @@ public class SpellController : MonoBehaviour {
     private void init_index_spells()
     {
         liste_generale_spells = new Liste_GlobalSpells();
-        for(int i=0; i<this.liste_spells_classiques.liste_spells_classiques.Count;i++)
+        for(int i=0; i<this.liste_spells_classiques.liste_spells_classiques.Length;i++)
         {
             liste_generale_spells.ajouter_spell(this.liste_spells_classiques.liste_spells_classiques[i]);
         }
-        for (int i = 0; i < this.liste_spells_montures.liste_spells_montures.Count; i++)
+        for (int i = 0; i < this.liste_spells_montures.liste_spells_montures.Length; i++)
         {
             liste_generale_spells.ajouter_spell(this.liste_spells_montures.liste_spells_montures[i]);
         }
@@ -546,9 +545,7 @@ public class SpellController : MonoBehaviour {
             this.liste_spells_actifs_local.supprimer_spell(spell_modele);
             if (!StaticSwitches.mode_monoplayer)
             {
-                // Passes null properties here, while lancer_spell passes player_pp; the effect
-                // code is built from that argument.
-                DeleteNetworkPersonalSpell(spell_modele, null);
+                DeleteNetworkPersonalSpell(spell_modele, player_pp);
             }
         }
     }

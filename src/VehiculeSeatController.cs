@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Sfs2X;
 using Sfs2X.Core;
 using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
@@ -318,7 +319,7 @@ public class VehiculeSeatController : MonoBehaviour
 		}
 
 
-		VehiculeAnimatorController animateur = vehicule.GetComponent<VehiculeAnimatorController>();
+		VehiculeAnimController animateur = vehicule.GetComponent<VehiculeAnimController>();
 		if (animateur != null)
 		{
 			animateur.setdriver_vehicule(false);

@@ -1,7 +1,6 @@
 using Sfs2X.Requests;
 using System;
 using Sfs2X.Entities.Data;
-using Sfs2X.Util;
 using UnityEngine;
 using UnityEngine.UI;
 using Sfs2X; // IMPORTANT: Reference to the SmartFoxClient API namespace

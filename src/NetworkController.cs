@@ -1,0 +1,58 @@
+using UnityEngine;
+using Sfs2X;
+using Sfs2X.Core;
+using Sfs2X.Entities;
+using Sfs2X.Entities.Data;
+using Sfs2X.Requests;
+
+/// <summary>
+/// Online, spawns the avatar "remote_" + id of each user entering the room and hands a user's exit
+/// to the spell and vessel controllers; forces transforms to be sent.
+/// </summary>
+public class NetworkController : MonoBehaviour {
+	public GameObject prefab_remote_player;
+	SmartFox smartFox;
+
+	void Awake () {
+		if (SFS2X_Connection.IsInitialized) {
+			smartFox = SFS2X_Connection.Connection;
+			smartFox.AddEventListener (SFSEvent.USER_ENTER_ROOM, OnUserEnterRoom);
+			smartFox.AddEventListener (SFSEvent.USER_EXIT_ROOM, OnUserExitRoom);
+		}
+	}
+
+	public void ForceSendTransform () {
+		GameObject.FindWithTag ("Player").GetComponent<NetworkTransformSender> ().ForceSend ();
+	}
+
+	public void ForceRemotePlayerToSendTransform (int id_remote) {
+		if (smartFox != null) {
+			ISFSObject data = new SFSObject ();
+			data.PutUtfString ("cmd", "FrcTr");
+			data.PutInt ("sid", id_remote);
+			smartFox.Send (new ExtensionRequest ("FrcTr", data));
+		}
+	}
+
+	void OnUserEnterRoom (BaseEvent evt) {
+		User user = (User)evt.Params ["user"];
+		if (user.Id == StaticSwitches.sfs_id || GameObject.Find ("remote_" + user.Id) != null) {
+			return;
+		}
+		smartFox.UserManager.AddUser (user);
+		GameObject remote = Instantiate (prefab_remote_player);
+		remote.name = "remote_" + user.Id;
+		remote.GetComponent<NetworkTransformReceiver> ().StartReceiving ();
+		ProfileController.download_photo_remotePlayer (remote, user.Name, this, smartFox);
+	}
+
+	void OnUserExitRoom (BaseEvent evt) {
+		User user = (User)evt.Params ["user"];
+		GetComponent<SpellController> ().OnUserLeaveRoom (user.Id);
+		GetComponent<VesselController> ().OnUserLeaveRoom (user.Id);
+		GameObject remote = GameObject.Find ("remote_" + user.Id);
+		if (remote != null) {
+			Destroy (remote);
+		}
+	}
+}

@@ -1,0 +1,85 @@
+// Stand-in for the SmartFoxServer 2X client's data objects and requests (Sfs2X.Entities.Data,
+// Sfs2X.Requests): a typed key/value map, and requests that keep what they carry.
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Sfs2X.Entities;
+using Sfs2X.Entities.Data;
+
+namespace Sfs2X.Entities.Data
+{
+	public interface ISFSObject
+	{
+		void PutUtfString(string key, string val);
+		void PutInt(string key, int val);
+		void PutFloat(string key, float val);
+		void PutBool(string key, bool val);
+		string GetUtfString(string key);
+		int GetInt(string key);
+		float GetFloat(string key);
+		bool GetBool(string key);
+		bool ContainsKey(string key);
+		string[] GetKeys();
+	}
+
+	public class SFSObject : ISFSObject
+	{
+		readonly Dictionary<string, object> data = new Dictionary<string, object>();
+
+		public static SFSObject NewInstance() { return new SFSObject(); }
+
+		public void PutUtfString(string key, string val) { data[key] = val; }
+		public void PutInt(string key, int val) { data[key] = val; }
+		public void PutFloat(string key, float val) { data[key] = val; }
+		public void PutBool(string key, bool val) { data[key] = val; }
+		// Values read back convert from what was put, so a value given as text (as the host types it) reads as any type.
+		public string GetUtfString(string key) { object v; return data.TryGetValue(key, out v) ? System.Convert.ToString(v, CultureInfo.InvariantCulture) : null; }
+		public int GetInt(string key) { return System.Convert.ToInt32(data[key], CultureInfo.InvariantCulture); }
+		public float GetFloat(string key) { return System.Convert.ToSingle(data[key], CultureInfo.InvariantCulture); }
+		public bool GetBool(string key) { return System.Convert.ToBoolean(data[key], CultureInfo.InvariantCulture); }
+		public bool ContainsKey(string key) { return data.ContainsKey(key); }
+		public string[] GetKeys() { return data.Keys.ToArray(); }
+
+		public override string ToString()
+		{
+			return "{" + string.Join(", ", data.Select(kv => kv.Key + "=" + System.Convert.ToString(kv.Value, CultureInfo.InvariantCulture))) + "}";
+		}
+	}
+}
+
+namespace Sfs2X.Requests
+{
+	public interface IRequest { }
+
+	public class ExtensionRequest : IRequest
+	{
+		public string Command;
+		public ISFSObject Parameters;
+		public Room Room;
+
+		public ExtensionRequest(string extCmd, ISFSObject parameters, Room room = null)
+		{
+			Command = extCmd;
+			Parameters = parameters;
+			Room = room;
+		}
+
+		public override string ToString() { return Command + " " + Parameters; }
+	}
+
+	public class ObjectMessageRequest : IRequest
+	{
+		public ISFSObject Object;
+		public Room Room;
+		public ICollection<User> Recipients;
+
+		public ObjectMessageRequest(ISFSObject obj, Room targetRoom = null, ICollection<User> recipients = null)
+		{
+			Object = obj;
+			Room = targetRoom;
+			Recipients = recipients;
+		}
+
+		public override string ToString() { return "ObjectMessage " + Object; }
+	}
+}

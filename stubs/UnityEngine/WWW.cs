@@ -1,0 +1,105 @@
+// Stand-in for Unity's UnityEngine.WWW and WWWForm: real HTTP GET and POST through one shared
+// HttpClient, and file:// URLs read from disk, done in the background; a coroutine that yields a
+// WWW waits until it is done.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class WWW : CustomYieldInstruction
+	{
+		static readonly HttpClient client = new HttpClient();
+		volatile bool done;
+		byte[] data;
+		string failure;
+
+		public WWW(string url) : this(url, null) { }
+
+		public WWW(string url, WWWForm form)
+		{
+			this.url = url;
+			Task.Run(() => Fetch(form));
+		}
+
+		public string url { get; }
+		public bool isDone { get { return done; } }
+		public float progress { get { return done ? 1f : 0f; } }
+		// Null on success; set on a failed request, a missing file or a non-success status.
+		public string error { get { return done ? failure : null; } }
+		public byte[] bytes { get { return done && data != null ? data : new byte[0]; } }
+		public string text { get { return Encoding.UTF8.GetString(bytes); } }
+		public override bool keepWaiting { get { return !done; } }
+
+		public void LoadImageIntoTexture(Texture2D texture) { texture.LoadImage(bytes); }
+
+		async Task Fetch(WWWForm form)
+		{
+			try
+			{
+				if (url.StartsWith("file:", StringComparison.OrdinalIgnoreCase))
+				{
+					string path = FilePath(url);
+					if (File.Exists(path)) data = File.ReadAllBytes(path);
+					else failure = "Couldn't open file " + path;
+				}
+				else
+				{
+					using (HttpResponseMessage response = form == null ? await client.GetAsync(url) : await client.PostAsync(url, form.Content()))
+					{
+						data = await response.Content.ReadAsByteArrayAsync();
+						if (!response.IsSuccessStatusCode)
+							failure = (int)response.StatusCode + " " + (response.ReasonPhrase ?? response.StatusCode.ToString());
+					}
+				}
+			}
+			catch (Exception e)
+			{
+				failure = e.Message;
+			}
+			finally
+			{
+				done = true;
+			}
+		}
+
+		static string FilePath(string url)
+		{
+			string path = Uri.UnescapeDataString(url.Substring("file:".Length).TrimStart('/'));
+			bool drive = path.Length >= 2 && path[1] == ':';
+			return drive ? path : "/" + path;
+		}
+	}
+
+	public class WWWForm
+	{
+		readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+		readonly List<(string field, byte[] contents, string fileName, string mimeType)> files = new List<(string, byte[], string, string)>();
+
+		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
+
+		public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
+		{
+			files.Add((fieldName, contents, fileName, mimeType));
+		}
+
+		// As in Unity: URL-encoded when there are only text fields, multipart/form-data otherwise.
+		internal HttpContent Content()
+		{
+			if (files.Count == 0) return new FormUrlEncodedContent(fields);
+			MultipartFormDataContent content = new MultipartFormDataContent();
+			foreach (KeyValuePair<string, string> f in fields) content.Add(new StringContent(f.Value ?? ""), f.Key);
+			foreach (var f in files)
+			{
+				ByteArrayContent part = new ByteArrayContent(f.contents ?? new byte[0]);
+				part.Headers.ContentType = new MediaTypeHeaderValue(f.mimeType ?? "application/octet-stream");
+				content.Add(part, f.field, f.fileName ?? f.field + ".dat");
+			}
+			return content;
+		}
+	}
+}
