@@ -4,7 +4,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-public static class ConstructeurScene {
+public static partial class ConstructeurScene {
 	public static readonly Color orange = new Color (1.0f, 0.64f, 0.0f);
 	public static readonly Color bleu = new Color (0.788f, 1.0f, 1.0f);
 
@@ -330,8 +330,6 @@ public static class ConstructeurScene {
 		m.Panel_Confirm = Objet ("Panel_Confirm", pc);
 		m.Button_Template_MenuConfirm = Modele_menu ("Button_Template", m.Panel_Confirm, m);
 
-		// --- Android interface (picked on an Android device)
-		GameObject android = Objet ("Panel_interface_Android", canvas);
-		gic.Panel_interface_Android = android;
+		Construire_interface_Android (canvas, gic, player, camera, ntwk);
 	}
 }
