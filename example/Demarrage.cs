@@ -148,7 +148,10 @@ public static class Demarrage {
 			if (mi != null) {
 				ParameterInfo[] ps = mi.GetParameters ();
 				object[] valeurs = ps.Length == 0 ? new object[0] : new object[] { Convert.ChangeType (argument, ps [0].ParameterType, CultureInfo.InvariantCulture) };
-				mi.Invoke (mb, valeurs);
+				object resultat = mi.Invoke (mb, valeurs);
+				if (resultat != null) {
+					Console.WriteLine (methode + " returned " + resultat);
+				}
 				return;
 			}
 		}
@@ -236,7 +239,8 @@ public static class Demarrage {
 		GameObject player = GameObject.FindWithTag ("Player") ?? GameObject.Find ("LocalPlayer");
 		Animator anim = player.GetComponentInChildren<Animator> ();
 		sb.AppendLine ("  LocalPlayer " + Pose (player.transform) + (player.transform.parent != null ? " on " + player.transform.parent.name : string.Empty)
-			+ " speed " + player.GetComponent<MoveController> ().vitesse.ToString (CultureInfo.InvariantCulture) + " anim " + string.Join (" ", anim.Parameters.Select (kv => kv.Key + "=" + kv.Value)));
+			+ " speed " + player.GetComponent<MoveController> ().vitesse.ToString (CultureInfo.InvariantCulture) + " anim " + string.Join (" ", anim.Parameters.Select (kv => kv.Key + "=" + kv.Value))
+			+ " wears " + string.Join (" ", anim.GetComponentsInChildren<Transform> ().Where (t => t != anim.transform).Select (t => t.name)));
 		foreach (GameObject racine in Host.Objects.ToList ()) {
 			foreach (Transform t in racine.GetComponentsInChildren<Transform> ()) {
 				if (t.GetComponent<MA_SpellOwner> () != null || t.GetComponent<VesselControllerScript> () != null || t.name == "player_formal" || t.name.StartsWith ("remote_")) {
