@@ -11,7 +11,7 @@ public static partial class ConstructeurScene {
 	public static GameObject Objet (string nom, GameObject parent, params Type[] composants) {
 		GameObject go = new GameObject (nom, composants);
 		if (parent != null) {
-			go.transform.SetParent (parent.transform);
+			go.transform.SetParent (parent.transform, false);
 		}
 		return go;
 	}

@@ -241,10 +241,17 @@ public static class Demarrage {
 		sb.AppendLine ("  LocalPlayer " + Pose (player.transform) + (player.transform.parent != null ? " on " + player.transform.parent.name : string.Empty)
 			+ " speed " + player.GetComponent<MoveController> ().vitesse.ToString (CultureInfo.InvariantCulture) + " anim " + string.Join (" ", anim.Parameters.Select (kv => kv.Key + "=" + kv.Value))
 			+ " wears " + string.Join (" ", anim.GetComponentsInChildren<Transform> ().Where (t => t != anim.transform).Select (t => t.name)));
+		List<GlobalSpellGroup> groupes = new List<GlobalSpellGroup> (GameObject.FindWithTag ("ntwkCtrl").GetComponent<ItemsSpellsController> ().liste_groupspells_items.liste_groupspells);
+		groupes.AddRange (GameObject.FindWithTag ("Removables_ctrlr").GetComponent<RemovablesController> ().removable_groups);
+		sb.AppendLine ("  world: " + string.Join (", ", groupes.SelectMany (g => g.objets).Select (o => o.name + (o.activeSelf ? " on" : " off"))));
+		Transform cible = GameObject.Find ("Main Camera").GetComponent<WowCamera_003> ().target;
+		sb.AppendLine ("  Main Camera follows " + (cible != null ? cible.name : "nothing"));
 		foreach (GameObject racine in Host.Objects.ToList ()) {
 			foreach (Transform t in racine.GetComponentsInChildren<Transform> ()) {
 				if (t.GetComponent<MA_SpellOwner> () != null || t.GetComponent<VesselControllerScript> () != null || t.name == "player_formal" || t.name.StartsWith ("remote_")) {
-					sb.AppendLine ("  " + t.name + " " + Pose (t) + (t.parent != null ? " on " + t.parent.name : string.Empty));
+					Animator a = t.GetComponent<Animator> ();
+					sb.AppendLine ("  " + t.name + " " + Pose (t) + (t.parent != null ? " on " + t.parent.name : string.Empty)
+						+ (a != null && a.Parameters.Any () ? " anim " + string.Join (" ", a.Parameters.Select (kv => kv.Key + "=" + kv.Value)) : string.Empty));
 				}
 			}
 		}

@@ -21,6 +21,8 @@ public class DB_SeatOnMyOwnObject : MonoBehaviour {
 		localPlayer.GetComponentInChildren<AvatarAnimController> ().sit_avatar (no_type_seat);
 		GlobalInterfaceController ui = GameObject.FindWithTag ("GlobalInterfaceController").GetComponent<GlobalInterfaceController> ();
 		ui.current_interface_controller.MAJ_bt_seat_vehicule (InterfaceMenuController.Menu_Main_bt_FlyingObject_seat, false, transform.root.name);
+		// As on any seat, no mount is summoned while seated; this also draws the seat button.
+		ui.current_interface_controller.activer_menu_Mounts (false);
 	}
 
 	public void OffSeat () {
@@ -29,6 +31,7 @@ public class DB_SeatOnMyOwnObject : MonoBehaviour {
 			localPlayer.GetComponent<MoveController> ().enabled = true;
 			localPlayer.GetComponentInChildren<AvatarAnimController> ().walk_idle_avatar ();
 			localPlayer = null;
+			GameObject.FindWithTag ("GlobalInterfaceController").GetComponent<GlobalInterfaceController> ().current_interface_controller.activer_menu_Mounts (true);
 		}
 	}
 }

@@ -1203,6 +1203,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
                             nom_vehicule = string.Empty;
                         }
                         MAJ_bt_seatOff(Menu_Main_bt_FlyingObject_seat, true);
+                        Display_Menu(1);
                         break;
                     case Menu_Main_bt_Home:
                         Clic_bt_seatOff();

@@ -112,6 +112,7 @@ public class Liste_Positions_Vessels_scenes
 		if (maGO == null)
 		{
 			maGO = vess_ctrller.instancier_vessel(pos, rot);
+			maGO.name = nom_vessel;
 		}
 		else
 		{
