@@ -140,10 +140,13 @@ public static partial class ConstructeurScene {
 		vpsc.type_seat = VehiculeSeatController.Type_seat.Califourchon;
 		vpsc.offset_seat_player = new Vector3 (0, 0.5f, 0);
 		vpsc.offset_camera_Y = 1.0f;
+		GameObject navette_perso = Prefab ("151", "myVehicule", typeof (CharacterController), typeof (NetworkTransformSender), typeof (NetworkTransformReceiver), typeof (MA_SpellOwner));
+		GameObject siege = Objet ("Seat", navette_perso, "pilotSeat", typeof (VehiculePersoSeatController));
+		siege.GetComponent<VehiculePersoSeatController> ().vehicule = navette_perso;
 		GameObject vessel = Vaisseau ("Vessel", 2, false);
 		vessel.AddComponent<MA_SpellOwner> ();
 		GameObject grand_vaisseau = Vaisseau ("GreatShuttle", 3, true);
-		foreach (GameObject p in new GameObject[] { aura, halo, lumiere, cheval, vessel, grand_vaisseau }) {
+		foreach (GameObject p in new GameObject[] { aura, halo, lumiere, cheval, navette_perso, vessel, grand_vaisseau }) {
 			Host.MakePrefab (p);
 		}
 
@@ -160,6 +163,7 @@ public static partial class ConstructeurScene {
 			ListeSpells_RaceNoireM = Spells_perso ("NM"), ListeSpells_RaceRougeF = Spells_perso ("RF"), ListeSpells_RaceRougeM = Spells_perso ("RM") };
 		sc.liste_spells_montures = new Liste_Spells_montures { liste_spells_montures = new Spell_monture[] {
 				new Spell_monture { nom = "Horse", spell_prefab = cheval, spell_Offset = new Vector3 (3, 0, 0) },
+				new Spell_monture { nom = "Shuttle", spell_prefab = navette_perso, spell_Offset = new Vector3 (4, 0, 0) },
 				new Spell_monture { nom = "Vessel", spell_prefab = vessel, is_a_vessel = true, spell_Offset = new Vector3 (6, 0, 0) } } };
 		ntwk.GetComponent<VesselController> ().FlyShipPrefab = grand_vaisseau;
 		ntwk.GetComponent<MultiSceneControler> ().liste_scenes = new SceneObject[] {

@@ -97,6 +97,9 @@ public static class Demarrage {
 		case "keys":
 			Touches (reste);
 			break;
+		case "type":
+			Trouver (mots [1]).GetComponent<Text> ().text = string.Join (" ", mots.Skip (2));
+			break;
 		case "pick":
 			FileBrowser.Pick (reste);
 			break;
@@ -266,7 +269,7 @@ public static class Demarrage {
 				p = p.parent;
 			}
 			if (p == panneau && t.text.Length > 0) {
-				sb.Append (t.GetComponentInParent<Button> () != null ? " [" + t.text + "]" : " \"" + t.text + "\"");
+				sb.Append (t.GetComponentInParent<Button> () != null ? " [" + t.text + "]" : " \"" + t.text.Replace ("\n", " ") + "\"");
 			}
 		}
 		return sb.ToString ();
