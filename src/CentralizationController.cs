@@ -32,7 +32,7 @@ public class CentralizationController : MonoBehaviour {
 	/// The chosen player is told to come to the local player's scene and position.
 	/// </summary>
 	public void PrepareTransfert (Player player) {
-		Vector3 position = GameObject.FindWithTag ("Player").transform.position;
+		Vector3 position = GameObject.Find ("LocalPlayer").transform.position;
 		ISFSObject data = new SFSObject ();
 		data.PutUtfString ("cmd", "Trsf");
 		data.PutInt ("sid", int.Parse (player.sfs_ID));
@@ -62,7 +62,7 @@ public class CentralizationController : MonoBehaviour {
 					scene_ctrler.teleport_to_scene (sc.nom_scene_AFFICHEENGAME);
 				}
 			}
-			GameObject.FindWithTag ("Player").transform.position = new Vector3 (data.GetFloat ("x"), data.GetFloat ("y"), data.GetFloat ("z"));
+			GameObject.Find ("LocalPlayer").transform.position = new Vector3 (data.GetFloat ("x"), data.GetFloat ("y"), data.GetFloat ("z"));
 			break;
 		}
 	}

@@ -7,7 +7,7 @@ public class HomeController : MonoBehaviour {
 	public Transform point_home;
 
 	public void launch_home () {
-		GameObject player = GameObject.FindWithTag ("Player");
+		GameObject player = GameObject.Find ("LocalPlayer");
 		player.transform.position = point_home.position;
 		player.transform.rotation = point_home.rotation;
 	}

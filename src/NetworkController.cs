@@ -22,7 +22,7 @@ public class NetworkController : MonoBehaviour {
 	}
 
 	public void ForceSendTransform () {
-		GameObject.FindWithTag ("Player").GetComponent<NetworkTransformSender> ().ForceSend ();
+		GameObject.Find ("LocalPlayer").GetComponent<NetworkTransformSender> ().ForceSend ();
 	}
 
 	public void ForceRemotePlayerToSendTransform (int id_remote) {

@@ -51,6 +51,6 @@ public class Vitesse : MonoBehaviour {
 	void appliquer (int no) {
 		niveau = no;
 		float[] vitesses = new float[] { parametres_courants.vitesse_f1, parametres_courants.vitesse_f2, parametres_courants.vitesse_f3, parametres_courants.vitesse_f4 };
-		GameObject.FindWithTag ("Player").GetComponent<MoveController> ().vitesse = vitesses [no - 1];
+		GameObject.Find ("LocalPlayer").GetComponent<MoveController> ().vitesse = vitesses [no - 1];
 	}
 }

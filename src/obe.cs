@@ -23,7 +23,7 @@ public class obe : MonoBehaviour {
 		if (player_formal != null) {
 			return;
 		}
-		GameObject player = GameObject.FindWithTag ("Player");
+		GameObject player = GameObject.Find ("LocalPlayer");
 		player_formal = Instantiate (player, player.transform.position, player.transform.rotation);
 		player_formal.name = "player_formal";
 		player_formal.tag = "Untagged";
@@ -41,7 +41,7 @@ public class obe : MonoBehaviour {
 		if (player_formal == null) {
 			return;
 		}
-		GameObject player = GameObject.FindWithTag ("Player");
+		GameObject player = GameObject.Find ("LocalPlayer");
 		player.transform.position = player_formal.transform.position;
 		player.transform.rotation = player_formal.transform.rotation;
 		GetComponent<SpellController> ().gestion_spells_etherOnOff (StaticSwitches.sfs_id, player, player_formal, false);
