@@ -71,6 +71,23 @@ public class ReglesSpellsTests {
 	}
 
 	[Fact]
+	public void A_mount_has_at_most_one_stored_pose_the_last_one () {
+		Demarrage.Demarrer (new string[0]);
+		SpellController sc = GameObject.Find ("NetworkController").GetComponent<SpellController> ();
+		Spell_monture cheval = sc.liste_spells_montures.get_Spell_monture ("Horse");
+		sc.liste_position_spell_scene.ajouter_ou_modifier (cheval, new Position_spell (Vector3.zero, Quaternion.identity), "plaza");
+		sc.liste_position_spell_scene.ajouter_ou_modifier (cheval, new Position_spell (Vector3.one, Quaternion.identity), "forest");
+		sc.instancier_spellMontures_scene ("plaza");
+		Assert.Null (GameObject.Find ("Horse"));
+		sc.instancier_spellMontures_scene ("forest");
+		Assert.Equal (Vector3.one, GameObject.Find ("Horse").transform.position);
+		sc.liste_position_spell_scene.retirer (cheval);
+		Object.DestroyImmediate (GameObject.Find ("Horse"));
+		sc.instancier_spellMontures_scene ("forest");
+		Assert.Null (GameObject.Find ("Horse"));
+	}
+
+	[Fact]
 	public void A_vessel_pose_is_updated_in_place_and_keeps_its_first_scene () {
 		Liste_Positions_Vessels_scenes vaisseaux = new Liste_Positions_Vessels_scenes (null);
 		vaisseaux.ajouter_ou_MAJPosVessel ("GreatShuttle", Vector3.zero, Quaternion.identity, "plaza");
