@@ -17,23 +17,26 @@ namespace UnityEngine
 		volatile bool done;
 		byte[] data;
 		string failure;
+		readonly Task fetch;
 
 		public WWW(string url) : this(url, null) { }
 
 		public WWW(string url, WWWForm form)
 		{
 			this.url = url;
-			Task.Run(() => Fetch(form));
+			fetch = Task.Run(() => Fetch(form));
 		}
 
 		public string url { get; }
-		public bool isDone { get { return done; } }
+		// A Unity frame lasts real time and the host's do not: asked while the request is in flight, it
+		// waits for it up to one step of the host's clock.
+		public bool isDone { get { if (!done) fetch.Wait(TimeSpan.FromSeconds(Host.Step)); return done; } }
 		public float progress { get { return done ? 1f : 0f; } }
 		// Null on success; set on a failed request, a missing file or a non-success status.
 		public string error { get { return done ? failure : null; } }
 		public byte[] bytes { get { return done && data != null ? data : new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
-		public override bool keepWaiting { get { return !done; } }
+		public override bool keepWaiting { get { return !isDone; } }
 
 		public void LoadImageIntoTexture(Texture2D texture) { texture.LoadImage(bytes); }
 
