@@ -179,6 +179,7 @@ public static partial class ConstructeurScene {
 		vitesse.parametres_vehicules.Add (Vitesses ("Vessel", 5));
 		vitesse.parametres_vehicules.Add (Vitesses ("GreatShuttle", 10));
 		GameObject remote = Prefab ("RemotePlayer", "Untagged", typeof (NetworkTransformReceiver), typeof (Profil_avatar));
+		remote.GetComponent<Profil_avatar> ().image_profil = Image_vide ("profil_remote");
 		Objet ("Avatar", remote, typeof (Animator), typeof (AvatarAnimController));
 		Host.MakePrefab (remote);
 		ntwk.GetComponent<NetworkController> ().prefab_remote_player = remote;

@@ -187,9 +187,16 @@ public static class Demarrage {
 	public static void Recevoir (string cmd, IEnumerable<string> parametres) {
 		Dictionary<string, object> args = new Dictionary<string, object> ();
 		SFSObject data = new SFSObject ();
+		string cle = null;
 		foreach (string p in parametres) {
 			string[] kv = p.Split (new char[] { '=' }, 2);
-			data.PutUtfString (kv [0], kv [1]);
+			if (kv.Length == 2) {
+				cle = kv [0];
+				data.PutUtfString (cle, kv [1]);
+			} else {
+				// A value with spaces: name=Dave Smith
+				data.PutUtfString (cle, data.GetUtfString (cle) + " " + p);
+			}
 		}
 		string type;
 		switch (cmd) {
@@ -263,6 +270,11 @@ public static class Demarrage {
 
 	static string Contenu_panneau (Transform panneau) {
 		StringBuilder sb = new StringBuilder ();
+		foreach (Image i in panneau.GetComponentsInChildren<Image> ()) {
+			if (i.sprite != null && i.GetComponent<Button> () == null) {
+				sb.Append (" <" + i.name + ": " + (string.IsNullOrEmpty (i.sprite.name) ? "picture " + i.sprite.texture.width + "x" + i.sprite.texture.height : i.sprite.name) + ">");
+			}
+		}
 		foreach (Text t in panneau.GetComponentsInChildren<Text> ()) {
 			Transform p = t.transform.parent;
 			while (p != panneau && !p.name.StartsWith ("Panel_")) {
