@@ -103,7 +103,7 @@ public class ProfilTests {
 	public void Single_player_picture_panel_shows_the_default_of_type_and_genre_with_the_name () {
 		Jouer (new[] { "--name", "Red Fox", "--type", "E", "--genre", "F" }, "click Options", "click Player picture");
 		Assert.Equal ("profil_defaut_FR", Photo (picture_panel).name);
-		Assert.Contains ("Panel_photoplayer: \"Red Fox\"", Demarrage.Ecran ());
+		Assert.Contains ("Panel_photoplayer: <Photo: profil_defaut_FR> \"Red Fox\"", Demarrage.Ecran ());
 	}
 
 	[Fact]
@@ -147,7 +147,7 @@ public class ProfilTests {
 			Assert.True (bob.profil_downloade);
 			Assert.Equal (20, bob.image_profil.texture.width);
 			Assert.Equal (20, Photo (picture_panel).texture.width);
-			Assert.Contains ("Panel_photoplayer: \"Bob\"", Demarrage.Ecran ());
+			Assert.Contains ("Panel_photoplayer: <Photo: picture 20x20> \"Bob\"", Demarrage.Ecran ());
 			Image[] liste = GameObject.FindGameObjectsWithTag ("ProfilePlayer").Select (p => p.transform.Find ("PlayerPhoto").GetComponent<Image> ()).ToArray ();
 			Assert.Equal (20, liste [0].sprite.texture.width);
 			Assert.Equal ("profil_defaut_FN", liste [1].sprite.name);
