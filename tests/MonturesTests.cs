@@ -71,6 +71,18 @@ public class MonturesTests {
 	}
 
 	[Fact]
+	public void The_pilot_leaving_the_great_vessel_interrupts_its_tour () {
+		Jouer (new string[0]);
+		GameObject navette = GameObject.Find ("GreatShuttle");
+		navette.GetComponent<VisiteGuidee> ().etapes = new[] { new GameObject ("Stage").transform };
+		Assert.Equal ("GreatShuttle (19.6, 0, 0)", Ligne (Encore ("show"), "GreatShuttle"));
+		Encore ("seat GreatShuttle/chair00", "click Seat Off");
+		Vector3 arret = navette.transform.position;
+		Encore ("wait 1");
+		Assert.Equal (arret, navette.transform.position);
+	}
+
+	[Fact]
 	public void A_free_seat_is_chosen_with_the_pilot_seat_first_for_the_111111_right () {
 		Jouer (new string[0]);
 		GameObject.Find ("GreatShuttle").GetComponent<VesselControllerScript> ().set_seat_libre (0, false);
