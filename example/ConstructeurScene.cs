@@ -40,15 +40,49 @@ public static partial class ConstructeurScene {
 		return b;
 	}
 
-	static GameObject Modele_menu (string nom, GameObject parent, InterfaceMenuController_PC menu) {
+	/// <summary>
+	/// A menu button template whose click goes to its controller's methode; lier hands it its menu.
+	/// </summary>
+	static GameObject Modele_menu<T> (string nom, GameObject parent, string methode, Action<T> lier) where T : ButtonMenuController {
 		GameObject b = Bouton (nom, parent, string.Empty, null, null);
-		ButtonMenuController c = b.AddComponent<ButtonMenuController> ();
+		T c = b.AddComponent<T> ();
 		c.ButtonText = b.transform.Find ("Text").GetComponent<Text> ();
-		c.menu_controller = menu;
 		c.color_bt_on = orange;
 		c.color_bt_off = Color.white;
-		b.GetComponent<Button> ().onClick.AddPersistentListener (c, "Button_Click");
+		lier (c);
+		b.GetComponent<Button> ().onClick.AddPersistentListener (c, methode);
 		return b;
+	}
+
+	static GameObject Modele_menu (string nom, GameObject parent, InterfaceMenuController_PC menu) {
+		return Modele_menu<ButtonMenuController> (nom, parent, "Button_Click", c => c.menu_controller = menu);
+	}
+
+	/// <summary>
+	/// The panel that asks for a scene's password.
+	/// </summary>
+	static GameObject Panneau_acces (GameObject parent, GameObject ntwk) {
+		GameObject panneau = Objet ("Panel_AccessScene", parent, typeof (AccessSceneController));
+		AccessSceneController acces = panneau.GetComponent<AccessSceneController> ();
+		acces.title = Texte ("Title", panneau, string.Empty);
+		acces.password_field = Texte ("Password", panneau, string.Empty);
+		acces.info = Texte ("Info", panneau, string.Empty);
+		acces.panel_Access = panneau;
+		acces.multiscctrlr = ntwk.GetComponent<MultiSceneControler> ();
+		return panneau;
+	}
+
+	/// <summary>
+	/// The cloakroom panel: its name, and the previous/next buttons.
+	/// </summary>
+	static GameObject Panneau_vestiaire (GameObject parent, GameObject ntwk, out Text nom, out GameObject precedent_suivant) {
+		GameObject panneau = Objet ("Panel_MenuVestiaire", parent, typeof (RectTransform));
+		nom = Texte ("Cloakroom", panneau, string.Empty);
+		precedent_suivant = Objet ("PrevNext", panneau);
+		Vestiaire_controller vest = ntwk.GetComponent<Vestiaire_controller> ();
+		Bouton ("Previous", precedent_suivant, "<", vest, "vestiaire_precedent");
+		Bouton ("Next", precedent_suivant, ">", vest, "vestiaire_suivant");
+		return panneau;
 	}
 
 	static GameObject Prefab (string nom, string tag, params Type[] composants) {
@@ -247,12 +281,7 @@ public static partial class ConstructeurScene {
 		m.Panel_MenuEffects = Objet ("Panel_MenuEffects", pc);
 		m.Button_Template_MenuEffects = Modele_menu ("Button_Template", m.Panel_MenuEffects, m);
 		m.Scrollbar_effects = Objet ("Scrollbar", m.Panel_MenuEffects);
-		m.Panel_MenuVestiaire = Objet ("Panel_MenuVestiaire", pc);
-		m.txt_type_vestiaire = Texte ("Cloakroom", m.Panel_MenuVestiaire, string.Empty);
-		m.BtsPrevNext_MenuVestiaire = Objet ("PrevNext", m.Panel_MenuVestiaire);
-		Vestiaire_controller vest = ntwk.GetComponent<Vestiaire_controller> ();
-		Bouton ("Previous", m.BtsPrevNext_MenuVestiaire, "<", vest, "vestiaire_precedent");
-		Bouton ("Next", m.BtsPrevNext_MenuVestiaire, ">", vest, "vestiaire_suivant");
+		m.Panel_MenuVestiaire = Panneau_vestiaire (pc, ntwk, out m.txt_type_vestiaire, out m.BtsPrevNext_MenuVestiaire);
 		m.Panel_MenuCentralize = Objet ("Panel_MenuCentralize", pc);
 		m.panel_centralize_list = Objet ("List", m.Panel_MenuCentralize, typeof (RectTransform));
 		m.Button_Template_MenuCentralize = Modele_menu ("Button_Template", m.panel_centralize_list, m);
@@ -260,13 +289,7 @@ public static partial class ConstructeurScene {
 		m.Panel_MenuSceneTeleport = Objet ("Panel_MenuSceneTeleport", pc);
 		m.Button_Template_MenuSceneTeleport = Modele_menu ("Button_Template", m.Panel_MenuSceneTeleport, m);
 		m.Scrollbar_teleport = Objet ("Scrollbar", m.Panel_MenuSceneTeleport);
-		m.Panel_AccessScene = Objet ("Panel_AccessScene", pc, typeof (AccessSceneController));
-		AccessSceneController acces = m.Panel_AccessScene.GetComponent<AccessSceneController> ();
-		acces.title = Texte ("Title", m.Panel_AccessScene, string.Empty);
-		acces.password_field = Texte ("Password", m.Panel_AccessScene, string.Empty);
-		acces.info = Texte ("Info", m.Panel_AccessScene, string.Empty);
-		acces.panel_Access = m.Panel_AccessScene;
-		acces.multiscctrlr = ntwk.GetComponent<MultiSceneControler> ();
+		m.Panel_AccessScene = Panneau_acces (pc, ntwk);
 		m.Button_Template_AccessScene = Modele_menu ("Button_Template", m.Panel_AccessScene, m);
 
 		// options and their sub-panels

@@ -8,14 +8,7 @@ public static partial class ConstructeurScene {
 	/// A menu button of the Android interface, drawn and clicked by ButtonMenuController_Android.
 	/// </summary>
 	static GameObject Modele_menu_Android (string nom, GameObject parent, InterfaceMenuController_Android menu) {
-		GameObject b = Bouton (nom, parent, string.Empty, null, null);
-		ButtonMenuController_Android c = b.AddComponent<ButtonMenuController_Android> ();
-		c.ButtonText = b.transform.Find ("Text").GetComponent<Text> ();
-		c.menu_controller_Android = menu;
-		c.color_bt_on = orange;
-		c.color_bt_off = Color.white;
-		b.GetComponent<Button> ().onClick.AddPersistentListener (c, "Button_Click_Android");
-		return b;
+		return Modele_menu<ButtonMenuController_Android> (nom, parent, "Button_Click_Android", c => c.menu_controller_Android = menu);
 	}
 
 	static void Construire_interface_Android (GameObject canvas, GlobalInterfaceController gic, GameObject player, GameObject camera, GameObject ntwk) {
@@ -71,21 +64,10 @@ public static partial class ConstructeurScene {
 		options.panel_profile = Objet ("Panel_profile", m.panel_options);
 		Bouton ("Load", options.panel_profile, "Load picture", gic.GetComponent<ProfileController> (), "load_photo");
 
-		m.Panel_AccessScene = Objet ("Panel_AccessScene", android, typeof (AccessSceneController));
-		AccessSceneController acces = m.Panel_AccessScene.GetComponent<AccessSceneController> ();
-		acces.title = Texte ("Title", m.Panel_AccessScene, string.Empty);
-		acces.password_field = Texte ("Password", m.Panel_AccessScene, string.Empty);
-		acces.info = Texte ("Info", m.Panel_AccessScene, string.Empty);
-		acces.panel_Access = m.Panel_AccessScene;
-		acces.multiscctrlr = ntwk.GetComponent<MultiSceneControler> ();
+		m.Panel_AccessScene = Panneau_acces (android, ntwk);
 		m.Button_Template_AccessScene = Modele_menu_Android ("Button_Template", m.Panel_AccessScene, m);
 
-		m.Panel_MenuVestiaire = Objet ("Panel_MenuVestiaire", android, typeof (RectTransform));
-		m.txt_type_vestiaire = Texte ("Cloakroom", m.Panel_MenuVestiaire, string.Empty);
-		m.BtsPrevNext_MenuVestiaire = Objet ("PrevNext", m.Panel_MenuVestiaire);
-		Vestiaire_controller vest = ntwk.GetComponent<Vestiaire_controller> ();
-		Bouton ("Previous", m.BtsPrevNext_MenuVestiaire, "<", vest, "vestiaire_precedent");
-		Bouton ("Next", m.BtsPrevNext_MenuVestiaire, ">", vest, "vestiaire_suivant");
+		m.Panel_MenuVestiaire = Panneau_vestiaire (android, ntwk, out m.txt_type_vestiaire, out m.BtsPrevNext_MenuVestiaire);
 		m.Panel_zapette = Objet ("Panel_zapette", android, typeof (RectTransform));
 	}
 }

@@ -100,6 +100,9 @@ public static class Demarrage {
 		case "type":
 			Trouver (mots [1]).GetComponent<Text> ().text = string.Join (" ", mots.Skip (2));
 			break;
+		case "orientation":
+			Host.DeviceOrientation = reste == "landscape" ? DeviceOrientation.LandscapeLeft : DeviceOrientation.Portrait;
+			break;
 		case "pick":
 			FileBrowser.Pick (reste);
 			break;
@@ -242,7 +245,8 @@ public static class Demarrage {
 		foreach (GameObject racine in Host.Objects.ToList ()) {
 			foreach (Transform t in racine.GetComponentsInChildren<Transform> ()) {
 				if (t.name.StartsWith ("Panel_") && t.GetComponentInChildren<Button> () != null || t.name.StartsWith ("Panel_") && t.GetComponentInChildren<Text> () != null) {
-					sb.AppendLine ("  " + t.name + ":" + Contenu_panneau (t));
+					RectTransform rt = t as RectTransform;
+					sb.AppendLine ("  " + t.name + ":" + Contenu_panneau (t) + (rt != null && rt.sizeDelta.y > 0 ? " (height " + rt.sizeDelta.y + ")" : string.Empty));
 				}
 			}
 		}
