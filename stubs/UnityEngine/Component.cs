@@ -45,7 +45,6 @@ namespace UnityEngine
 
 		internal virtual void OnEnabledChanged() { }
 
-		public bool isActiveAndEnabled { get { return m_Enabled && go is not null && go.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour

@@ -57,8 +57,6 @@ namespace UnityEngine
 		// The stand-in's own: the name of the clip last played.
 		public string LastPlayed { get; private set; }
 
-		public bool isPlaying { get { return LastPlayed != null && enabled; } }
-
 		// Plays the default clip; false when there is none.
 		public bool Play()
 		{
@@ -79,15 +77,12 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		[SerializeField] AudioClip m_Clip;
-		[SerializeField] bool m_Loop;
 		[SerializeField] bool m_PlayOnAwake = true;
 		[SerializeField] int m_Priority = 128;
 		// Play/Stop since the source was last enabled; until then playOnAwake decides.
 		[NonSerialized] bool? requested;
 
 		public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
-		public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-		public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
 		public int priority { get { return m_Priority; } set { m_Priority = value; } }
 
 		public bool isPlaying
