@@ -11,7 +11,6 @@ public class MoveController : MonoBehaviour {
 	public bool obe_actif;
 	public float vitesse = 1.0f;
 
-	CharacterController controleur;
 	Animator animateur;
 	Transform transform_controle;
 
@@ -20,16 +19,14 @@ public class MoveController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Control goes back to the player's own controller and animator.
+	/// Control goes back to the player's own animator and transform.
 	/// </summary>
 	public void InitComponents () {
-		controleur = GetComponent<CharacterController> ();
 		animateur = GetComponentInChildren<Animator> ();
 		transform_controle = transform;
 	}
 
 	public void prendre_controle_vehicule (CharacterController controller, VehiculeAnimController animator, Transform transform_vehicule) {
-		controleur = controller;
 		animateur = animator != null ? animator.GetComponent<Animator> () : null;
 		transform_controle = transform_vehicule;
 	}

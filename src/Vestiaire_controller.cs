@@ -44,7 +44,9 @@ public class Vestiaire_controller : MonoBehaviour {
 		List<Vestiaire> autorises = get_vestiaires_autorises ();
 		if (autorises.Count > 0) {
 			int index = autorises.IndexOf (vestiaire_courant);
-			porter (autorises [(index + sens + autorises.Count) % autorises.Count]);
+			// Without a current cloakroom, next gives the first and previous the last.
+			int nouveau = index < 0 ? (sens > 0 ? 0 : autorises.Count - 1) : (index + sens + autorises.Count) % autorises.Count;
+			porter (autorises [nouveau]);
 		}
 	}
 
