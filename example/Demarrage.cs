@@ -244,7 +244,7 @@ public static class Demarrage {
 		sb.AppendLine ("scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene ().name);
 		foreach (GameObject racine in Host.Objects.ToList ()) {
 			foreach (Transform t in racine.GetComponentsInChildren<Transform> ()) {
-				if (t.name.StartsWith ("Panel_") && t.GetComponentInChildren<Button> () != null || t.name.StartsWith ("Panel_") && t.GetComponentInChildren<Text> () != null) {
+				if (t.name.StartsWith ("Panel_") && (t.GetComponentInChildren<Button> () != null || t.GetComponentInChildren<Text> () != null)) {
 					RectTransform rt = t as RectTransform;
 					sb.AppendLine ("  " + t.name + ":" + Contenu_panneau (t) + (rt != null && rt.sizeDelta.y > 0 ? " (height " + rt.sizeDelta.y + ")" : string.Empty));
 				}

@@ -14,7 +14,6 @@ namespace UnityEngine
 	public class WWW : CustomYieldInstruction
 	{
 		static readonly HttpClient client = new HttpClient();
-		volatile bool done;
 		byte[] data;
 		string failure;
 		readonly Task fetch;
@@ -31,6 +30,7 @@ namespace UnityEngine
 		// A Unity frame lasts real time and the host's do not: asked while the request is in flight, it
 		// waits for it up to one step of the host's clock.
 		public bool isDone { get { if (!done) fetch.Wait(TimeSpan.FromSeconds(Host.Step)); return done; } }
+		bool done { get { return fetch.IsCompleted; } }
 		public float progress { get { return done ? 1f : 0f; } }
 		// Null on success; set on a failed request, a missing file or a non-success status.
 		public string error { get { return done ? failure : null; } }
@@ -63,10 +63,6 @@ namespace UnityEngine
 			catch (Exception e)
 			{
 				failure = e.Message;
-			}
-			finally
-			{
-				done = true;
 			}
 		}
 
