@@ -749,11 +749,12 @@ public class InterfaceMenuController : MonoBehaviour {
                 classe_spells_2.lancer_spell(nom_spell);
             }
         }
-        // Personal spells are switched off as a whole rather than one button at a time. No IsOn
-        // check is made here.
+        // Personal spells are switched off as a whole rather than one button at a time, and all
+        // their buttons with them. No IsOn check is made here.
         if ((Menu_Spells_actif && !options_scene.Menu_Spells_Perso_actif) || (!options_scene.Menu_Effects_actif) )
         {
             classe_spells_2.desactiver_Local_spells_perso();
+            MAJ_bts_spells(string.Empty);
         }
         List<string> liste_noms_spells_monture = classe_spells_2.liste_spells_montures.get_noms_liste_spells_montures();
         foreach (string nom_spell in liste_noms_spells_monture)
