@@ -362,6 +362,11 @@ public class SpellController : MonoBehaviour {
         foreach (SpellOwner spell_owner in spellOwner_classique) {
             Spell_classique spell_modele_class = (Spell_classique)spell_owner.spell_modele;
             GameObject spell_instanced = spell_owner.spell;
+            // Only effects attached to a body go from one body to the other.
+            if (!spell_modele_class.spell_enfant)
+            {
+                continue;
+            }
 
             // Local position is saved before reparenting and restored after, so the effect keeps
             // its offset on the new parent.
