@@ -1,12 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Marks a short-lived effect: the spawned copy removes itself after duree seconds.
+/// Marks a short-lived effect: its presence on the prefab tells the server the spell is fleeting.
 /// </summary>
 public class SpellPersoFugace : MonoBehaviour {
-	public float duree = 3.0f;
-
-	void Start () {
-		Destroy (gameObject, duree);
-	}
 }
