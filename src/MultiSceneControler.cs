@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -42,16 +43,32 @@ public class MultiSceneControler : MonoBehaviour {
 		if (nom_scene != null) {
 			DontDestroyOnLoadManager.detruire_objets ();
 			SceneManager.LoadScene (nom_scene);
-			entrer_dans_scene (nom_scene);
+			appliquer_options_scene (nom_scene);
+			StartCoroutine (entrer_dans_scene_chargee (nom_scene));
 		}
 	}
 
+	// The old scene's objects go at the end of this frame: what the new scene holds is restored or
+	// asked for once they are gone.
+	IEnumerator entrer_dans_scene_chargee(string nom_scene) {
+		yield return null;
+		restaurer_scene (nom_scene);
+	}
+
 	void entrer_dans_scene(string nom_scene) {
+		appliquer_options_scene (nom_scene);
+		restaurer_scene (nom_scene);
+	}
+
+	void appliquer_options_scene(string nom_scene) {
 		foreach (SceneObject sc in liste_scenes) {
 			if (sc.nom_scene_UNITY.Equals (nom_scene)) {
 				get_interface ().MAJ_options_scene (sc.options_scene);
 			}
 		}
+	}
+
+	void restaurer_scene(string nom_scene) {
 		VesselController vessel_ctrl = GetComponent<VesselController> ();
 		SpellController spell_ctrl = GetComponent<SpellController> ();
 		if (StaticSwitches.mode_monoplayer) {

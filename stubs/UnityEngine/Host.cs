@@ -103,6 +103,9 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
+			// Input delivered between frames belongs to the frame just run: its Destroy calls take
+			// effect before the next frame's scripts.
+			DestroyQueued();
 			if (Loading) LoadScene();
 			frame++;
 			clock += Step;
@@ -131,13 +134,18 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in Running()) if (mb.started && IsLive(mb)) CallIfDefined(mb, "LateUpdate");
 			foreach (var due in timedDestroy.FindAll(d => clock + 1e-4 >= d.time)) DestroyLater(due.obj);
 			timedDestroy.RemoveAll(d => clock + 1e-4 >= d.time);
+			DestroyQueued();
+			keysThisFrame.Clear();
+		}
+
+		static void DestroyQueued()
+		{
 			while (toDestroy.Count > 0)
 			{
 				Object[] list = toDestroy.ToArray();
 				toDestroy.Clear();
 				foreach (Object o in list) DestroyNow(o);
 			}
-			keysThisFrame.Clear();
 		}
 
 		public static void RunFor(float seconds)
