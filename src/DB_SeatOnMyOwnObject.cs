@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The seat of the player's own flying object: a click seats its owner, and the main menu's
-/// Object_seat button, which names the object, gets the player off.
+/// Object_seat button, which names the object, gets the player off. While seated, as on any other
+/// seat, the player is linked to a vehicle.
 /// </summary>
 public class DB_SeatOnMyOwnObject : MonoBehaviour {
 	public Vector3 offset_seat_player;
@@ -15,6 +16,7 @@ public class DB_SeatOnMyOwnObject : MonoBehaviour {
 			return;
 		}
 		localPlayer = GameObject.Find ("LocalPlayer");
+		StaticSwitches.LinkedToVehicule = true;
 		localPlayer.transform.parent = transform;
 		localPlayer.transform.localPosition = offset_seat_player;
 		localPlayer.GetComponent<MoveController> ().enabled = false;
@@ -31,6 +33,7 @@ public class DB_SeatOnMyOwnObject : MonoBehaviour {
 			localPlayer.GetComponent<MoveController> ().enabled = true;
 			localPlayer.GetComponentInChildren<AvatarAnimController> ().walk_idle_avatar ();
 			localPlayer = null;
+			StaticSwitches.LinkedToVehicule = false;
 			GameObject.FindWithTag ("GlobalInterfaceController").GetComponent<GlobalInterfaceController> ().current_interface_controller.activer_menu_Mounts (true);
 		}
 	}

@@ -146,9 +146,9 @@ public class VehiculeSeatController : MonoBehaviour
 	protected void OnSeat_vehiculeperso(bool send_DB) 
 	{
 
-		// A second vehicle cannot be boarded while one is linked, and an animated vehicle must be
-		// in an idle clip first.
-		if ( (vehicule_linked_to_player == null) && check_conditions_particulieres_seatOnVehicule())
+		// A second vehicle cannot be boarded while one is linked (the player's own flying object
+		// too), and an animated vehicle must be in an idle clip first.
+		if ( (vehicule_linked_to_player == null) && !StaticSwitches.LinkedToVehicule && check_conditions_particulieres_seatOnVehicule())
 		{
 			MA_SpellOwner spellOwner = vehicule.GetComponent<MA_SpellOwner>();
 			
