@@ -62,6 +62,24 @@ public class MenusTests {
 	}
 
 	[Fact]
+	public void A_scene_that_forbids_personal_spells_turns_their_buttons_off () {
+		string ecran = Jouer (new string[0], "click Effects", "click Spells", "click Glow On", "click Scenes", "click Forest", "click Scenes", "click Lofts", "click Loft 1", "click Effects", "click Spells");
+		Assert.Equal ("Panel_MenuEffects: [Glow On] [Sparks On]", Panneau (ecran, "Panel_MenuEffects").Trim ());
+	}
+
+	[Fact]
+	public void Obe_moves_only_the_effects_attached_to_the_player () {
+		string ecran = Jouer (new string[0], "click Effects", "click Halo On", "click OBE On", "click OBE Off", "keys up");
+		Assert.Contains ("Halo(Clone) (5, 1, 7)", ecran.Split ('\n').Select (l => l.Trim ()));
+	}
+
+	[Fact]
+	public void A_short_lived_personal_spell_stays_until_its_button_turns_it_off () {
+		Assert.Contains ("Sparks_BM(Clone)", Jouer (new string[0], "click Effects", "click Spells", "click Sparks On", "wait 4"));
+		Assert.DoesNotContain ("Sparks_BM(Clone)", Jouer (new string[0], "click Effects", "click Spells", "click Sparks On", "click Sparks Off"));
+	}
+
+	[Fact]
 	public void Cloakroom_goes_through_the_cloakrooms_the_scene_allows () {
 		string ecran = Jouer (new string[0], "click Cloakroom", "click >", "click >", "click >", "click <");
 		Assert.Contains ("\"Party\" [<] [>]", ecran);

@@ -112,4 +112,17 @@ public class MonturesTests {
 		Assert.StartsWith ("LocalPlayer (-5, 1, 0) speed 1", Ligne (ecran, "LocalPlayer"));
 		Assert.DoesNotContain ("[Seat Off]", Ligne (ecran, "Panel_MenuMain"));
 	}
+
+	[Fact]
+	public void The_own_flying_object_holds_the_seat_as_any_other_seat_does () {
+		string ecran = Jouer (new string[0], "click Mounts", "click Horse On", "seat FlyingCarpet/Seat", "seat Horse/Saddle", "seat GreatShuttle/chair00");
+		Assert.StartsWith ("LocalPlayer (-5, 1, 0) on Seat", Ligne (ecran, "LocalPlayer"));
+		Assert.Equal ("GreatShuttle (20, 0, 0)", Ligne (ecran, "GreatShuttle"));
+	}
+
+	[Fact]
+	public void A_great_vessel_left_in_another_scene_is_restored_once_the_old_scene_is_gone () {
+		Jouer (new[] { "--id", "4" }, "seat GreatShuttle/chair00", "keys up", "click Scenes", "click Lofts", "click Loft 1", "keys up", "click Seat Off");
+		Assert.Equal ("GreatShuttle (20, 0, 20)", Ligne (Encore ("click Scenes", "click Plaza"), "GreatShuttle"));
+	}
 }
