@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -385,7 +386,11 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 
 	public override void Centralize_add_player_to_playerlist(string user, string sfs_id, string room_id,
 		int nb_joueurs) {
-
+		playerList.Add (new Player { username = user, sfs_ID = sfs_id, room_ID = room_id });
+		if (playerList.Count == nb_joueurs) {
+			playerList = playerList.OrderBy (un_player => un_player.username).ToList ();
+			MAJ_Menu_centralize ();
+		}
 	}
 
 	protected override void MAJ_Menu_centralize() {
@@ -406,6 +411,12 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 
 	public override GameObject get_mumble_object() {
 		return gameObject.GetComponent<ChatController> ().Mumble_component;
+	}
+
+	// A click made by the code (a mount that a scene forbids) goes to the menu it names.
+	public override void ButtonClicked(int menu_parent, string nom) {
+		Current_Menu = menu_parent;
+		ButtonClicked (nom);
 	}
 
 	public override void ButtonClicked(string nom) {
