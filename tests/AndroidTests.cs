@@ -115,4 +115,26 @@ public class AndroidTests {
 		Assert.Same (Android (), g.current_interface_controller);
 		Assert.Equal ("Login_Android", g.get_nom_scene_login ());
 	}
+
+	[Fact]
+	public void Centralize_lists_the_players_sorted_once_all_came () {
+		Demarrage.Demarrer (new[] { "--android", "--online", "--level", "111111" });
+		Clic ("Menu");
+		Clic ("Centralize");
+		Demarrage.Commande ("receive GtPl user=Bo Li sfs_id=9 room_id=1 nb=2");
+		Demarrage.Commande ("receive GtPl user=Ann Ray sfs_id=8 room_id=1 nb=2");
+		Assert.Contains ("Panel_Menu: \"Centralize\" [Ann Ray] [Bo Li] [Main Menu]", Demarrage.Ecran ());
+		Assert.Empty (Host.Exceptions);
+	}
+
+	[Fact]
+	public void A_scene_that_forbids_mounts_dismisses_the_mount_as_on_PC () {
+		Demarrage.Demarrer (new[] { "--android" });
+		foreach (string t in new[] { "Menu", "Mounts", "Horse On", "Menu", "Scenes", "Forest", "Menu", "Scenes", "Plaza", "Menu" }) {
+			Clic (t);
+		}
+		Assert.DoesNotContain ("Horse (", Monde ());
+		Assert.Contains ("[Horse On]", Clic ("Mounts"));
+		Assert.Empty (Host.Exceptions);
+	}
 }
