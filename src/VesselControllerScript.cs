@@ -76,6 +76,9 @@ public class VesselControllerScript : MonoBehaviour
             return;
         }
 
+        init_seats();
+        liste_id_passagers = new List<int>();
+
         if (SFS2X_Connection.IsInitialized)
         {
             smartFox = SFS2X_Connection.Connection;
@@ -91,10 +94,8 @@ public class VesselControllerScript : MonoBehaviour
         {
             droits_u = true;
         }
-        init_seats();
-        liste_id_passagers = new List<int>();
-        // Must run after init_seats and after the passenger list exists, because the requests
-        // below can lead to seat messages that use both.
+        // The seats and the passenger list exist since Awake, because the requests below, and a
+        // seat message for a vessel spawned the same frame, use both.
         localPlayer = GameObject.FindWithTag("Player");
 
         if (is_great_flyship)
