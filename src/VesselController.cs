@@ -327,8 +327,9 @@ public class VesselController : MonoBehaviour
         {
             GameObject remote_player = GameObject.Find("remote_" + player_ID);
             // The remote player's root is compared with the in-translation tag, so a departing
-            // player riding a moving vessel removes the whole vessel with them.
-            if (remote_player != null && remote_player.transform.root.tag.Equals(VesselControllerScript.tag_vessel_in_translation))
+            // player riding a moving vessel removes the whole vessel with them, unless the local
+            // player is on it.
+            if (remote_player != null && remote_player.transform.root.tag.Equals(VesselControllerScript.tag_vessel_in_translation) && !GameObject.Find("LocalPlayer").transform.IsChildOf(remote_player.transform.root))
             {
                 GameObject vessel_in_translation = remote_player.transform.root.gameObject;
                 Destroy(vessel_in_translation);
