@@ -52,6 +52,12 @@ public class NetworkController : MonoBehaviour {
 		GetComponent<VesselController> ().OnUserLeaveRoom (user.Id);
 		GameObject remote = GameObject.Find ("remote_" + user.Id);
 		if (remote != null) {
+			// The player leaves with the mount of his own that he rides, unless the local player
+			// is on it too.
+			MA_SpellOwner monture = remote.transform.root.GetComponent<MA_SpellOwner> ();
+			if (monture != null && monture.ownerCode == user.Id && monture.gameObject != VehiculeSeatController.vehicule_linked_to_player) {
+				remote = monture.gameObject;
+			}
 			Destroy (remote);
 		}
 	}
