@@ -39,7 +39,6 @@ public class NetworkController : MonoBehaviour {
 		if (user.Id == StaticSwitches.sfs_id || GameObject.Find ("remote_" + user.Id) != null) {
 			return;
 		}
-		smartFox.UserManager.AddUser (user);
 		GameObject remote = Instantiate (prefab_remote_player);
 		remote.name = "remote_" + user.Id;
 		remote.GetComponent<NetworkTransformReceiver> ().StartReceiving ();

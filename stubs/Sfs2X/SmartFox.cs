@@ -51,6 +51,10 @@ namespace Sfs2X
 			while (queue.Count > 0)
 			{
 				BaseEvent evt = queue.Dequeue();
+				// As the client does, the user list follows the users entering and leaving the room
+				// before the listeners run.
+				if (evt.Type == SFSEvent.USER_ENTER_ROOM) UserManager.AddUser((User)evt.Params["user"]);
+				if (evt.Type == SFSEvent.USER_EXIT_ROOM) UserManager.RemoveUser((User)evt.Params["user"]);
 				List<EventListenerDelegate> list;
 				if (listeners.TryGetValue(evt.Type, out list))
 				{
@@ -70,10 +74,14 @@ namespace Sfs2X
 			return users.TryGetValue(id, out u) ? u : null;
 		}
 
-		// The stand-in's own: a user the server made known.
-		public void AddUser(User u)
+		internal void AddUser(User u)
 		{
 			users[u.Id] = u;
+		}
+
+		internal void RemoveUser(User u)
+		{
+			users.Remove(u.Id);
 		}
 	}
 }
