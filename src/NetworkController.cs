@@ -7,7 +7,8 @@ using Sfs2X.Requests;
 
 /// <summary>
 /// Online, spawns the avatar "remote_" + id of each user entering the room and hands a user's exit
-/// to the spell and vessel controllers; forces transforms to be sent.
+/// to the spell and vessel controllers; sends the local player's moves and forces transforms to be
+/// sent.
 /// </summary>
 public class NetworkController : MonoBehaviour {
 	public GameObject prefab_remote_player;
@@ -18,6 +19,13 @@ public class NetworkController : MonoBehaviour {
 			smartFox = SFS2X_Connection.Connection;
 			smartFox.AddEventListener (SFSEvent.USER_ENTER_ROOM, OnUserEnterRoom);
 			smartFox.AddEventListener (SFSEvent.USER_EXIT_ROOM, OnUserExitRoom);
+		}
+	}
+
+	void Start () {
+		// Online, the local player's moves are sent from the start.
+		if (smartFox != null) {
+			GameObject.Find ("LocalPlayer").GetComponent<NetworkTransformSender> ().StartSending ();
 		}
 	}
 
