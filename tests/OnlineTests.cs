@@ -122,4 +122,42 @@ public class OnlineTests {
 		Encore ("click Scenes", "click Forest");
 		Assert.Equal (new[] { "GtVsslSc", "GtVsslPersSc", "SpVPl", "SpMissRem", "UpRoomV" }, SFS2X_Connection.Connection.Sent.OfType<ExtensionRequest> ().Select (r => r.Command));
 	}
+
+	[Fact]
+	public void A_seat_message_for_a_vessel_not_yet_here_seats_the_player_on_a_new_one () {
+		Assert.Contains ("remote_23 (100000, 100001.5, 100001) on New Game Object", Jouer ("000000", "receive enter id=23 name=Eli Hart", "receive SeatVsslScRem remid=23 vesselId=Ship_5 seat=1"));
+	}
+
+	[Fact]
+	public void A_player_leaving_takes_his_ridden_mount_and_leaves_the_user_list () {
+		Jouer ("000000", "receive enter id=21 name=Carl Diaz", "receive SpLi sid=21 effect=Horse snme=Carl Diaz linked=1 levelcode=0 genre=M last_rb_anim=0");
+		Assert.Equal ("Carl Diaz", SFS2X_Connection.Connection.UserManager.GetUserById (21).Name);
+		Assert.DoesNotContain ("Horse (", Encore ("receive exit id=21"));
+		Assert.Null (SFS2X_Connection.Connection.UserManager.GetUserById (21));
+	}
+
+	[Fact]
+	public void A_passenger_leaving_leaves_the_vessel_the_local_player_sits_in () {
+		Jouer ("000000", "receive enter id=21 name=Carl Diaz", "seat GreatShuttle/chair01", "receive UpSt seat=1 sid=1 auto=false shipID=GreatShuttle", "receive StLi user_id=21 seat=2 shipID=GreatShuttle");
+		string ecran = Encore ("receive exit id=21");
+		Assert.Contains ("LocalPlayer (20, 1.5, 1) on New Game Object", ecran);
+		Assert.DoesNotContain ("remote_21", ecran);
+	}
+
+	[Fact]
+	public void A_global_spell_group_switches_on_the_servers_answer_from_the_panel_or_its_key () {
+		string ecran = Jouer ("111111", "click GlobalSpells", "click Rain On");
+		Assert.Equal ("GlSp {cmd=GlSp, nom=Rain}", Envois ().Single ());
+		Assert.Contains ("world: Rain off", ecran);
+		Assert.Contains ("world: Rain on", Encore ("receive GlSp nom=Rain"));
+		Encore ("click Options", "click On", "keys r");
+		Assert.Equal ("GlSp {cmd=GlSp, nom=Rain}", Envois ().Last ());
+	}
+
+	[Fact]
+	public void A_remote_player_follows_the_servers_poses_and_the_local_moves_are_sent () {
+		string ecran = Jouer ("000000", "receive enter id=7 name=Bob", "receive Tr sid=7 x=1 y=0 z=2 t=0 u=0 v=0 w=1", "keys up");
+		Assert.Contains ("remote_7 (1, 0, 2)", ecran);
+		Assert.Contains ("Tr {cmd=Tr, x=5, y=0, z=6, t=0, u=0, v=0, w=1}", Envois ());
+	}
 }
