@@ -16,13 +16,9 @@ namespace UnityEngine
 		internal override void SetName(string value) { if (go is null) base.SetName(value); else go.name = value; }
 
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag(string tag) { return go.CompareTag(tag); }
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 		public void SendMessage(string methodName) { go.SendMessage(methodName); }
@@ -55,11 +51,5 @@ namespace UnityEngine
 		internal override void OnEnabledChanged() { Host.EnabledChanged(this); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-
-		public void StopCoroutine(Coroutine routine) { if (routine is not null) Host.StopCoroutines(this, c => c == routine); }
-
-		public void StopCoroutine(IEnumerator routine) { if (routine is not null) Host.StopCoroutines(this, c => c.routine == routine); }
-
-		public void StopAllCoroutines() { Host.StopCoroutines(this, c => true); }
 	}
 }

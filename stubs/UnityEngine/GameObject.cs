@@ -59,8 +59,6 @@ namespace UnityEngine
 			set { tagName = string.IsNullOrEmpty(value) ? "Untagged" : value; }
 		}
 
-		public bool CompareTag(string tag) { return tagName == tag; }
-
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public Component AddComponent(Type componentType) { return Host.AddComponent(this, componentType); }
@@ -69,12 +67,6 @@ namespace UnityEngine
 		{
 			foreach (Component c in components) if (c is T t) return t;
 			return default(T);
-		}
-
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in components) if (type.IsInstanceOfType(c)) return c;
-			return null;
 		}
 
 		public T[] GetComponents<T>()

@@ -32,11 +32,7 @@ namespace UnityEngine
 			set { m_LocalRotation = parentT is null ? value : Quaternion.Inverse(parentT.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		internal Vector3 lossyScale { get { return parentT is null ? m_LocalScale : Vector3.Scale(parentT.lossyScale, m_LocalScale); } }
 
@@ -86,9 +82,6 @@ namespace UnityEngine
 				return t;
 			}
 		}
-
-
-		public Transform GetChild(int index) { return children[index]; }
 
 		public bool IsChildOf(Transform parent)
 		{

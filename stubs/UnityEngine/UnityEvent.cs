@@ -1,14 +1,12 @@
-// Stand-in for Unity's UnityEngine.Events.UnityEvent and UnityAction: runtime listeners, plus the
-// persistent calls that Unity keeps for listeners wired in the inspector. Persistent calls are
-// serialized, so Instantiate copies them and points their targets at the copy's components.
+// Stand-in for Unity's UnityEngine.Events.UnityEvent: the persistent calls that Unity keeps for
+// listeners wired in the inspector. Persistent calls are serialized, so Instantiate copies them and
+// points their targets at the copy's components.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
-
 	[Serializable]
 	class PersistentCall
 	{
@@ -21,13 +19,6 @@ namespace UnityEngine.Events
 	public class UnityEvent
 	{
 		[SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
-		[NonSerialized] List<UnityAction> m_Listeners = new List<UnityAction>();
-
-		public void AddListener(UnityAction call) { m_Listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { m_Listeners.Remove(call); }
-
-		// Removes the runtime listeners only, as in Unity; persistent calls stay.
-		public void RemoveAllListeners() { m_Listeners.Clear(); }
 
 		// The stand-in's own: a listener as wired in the inspector, calling target.methodName() or,
 		// with an argument, target.methodName(argument).
@@ -51,7 +42,6 @@ namespace UnityEngine.Events
 				}
 				m.Invoke(call.target, BindingFlags.DoNotWrapExceptions, null, call.argument == null ? null : new object[] { call.argument }, null);
 			}
-			foreach (UnityAction listener in m_Listeners.ToArray()) listener();
 		}
 	}
 }

@@ -76,22 +76,17 @@ namespace UnityEngine
 
 	public class WWWForm
 	{
-		readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 		readonly List<(string field, byte[] contents, string fileName, string mimeType)> files = new List<(string, byte[], string, string)>();
-
-		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
 
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
 		{
 			files.Add((fieldName, contents, fileName, mimeType));
 		}
 
-		// As in Unity: URL-encoded when there are only text fields, multipart/form-data otherwise.
+		// Sent as multipart/form-data, as Unity sends a form with files.
 		internal HttpContent Content()
 		{
-			if (files.Count == 0) return new FormUrlEncodedContent(fields);
 			MultipartFormDataContent content = new MultipartFormDataContent();
-			foreach (KeyValuePair<string, string> f in fields) content.Add(new StringContent(f.Value ?? ""), f.Key);
 			foreach (var f in files)
 			{
 				ByteArrayContent part = new ByteArrayContent(f.contents ?? new byte[0]);
