@@ -172,8 +172,6 @@ public static class Demarrage {
 				modificateurs |= EventModifiers.Control;
 			} else if (t == "alt") {
 				modificateurs |= EventModifiers.Alt;
-			} else if (t == "shift") {
-				modificateurs |= EventModifiers.Shift;
 			} else if (t == "up") {
 				touche = KeyCode.UpArrow;
 			} else {

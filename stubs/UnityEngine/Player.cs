@@ -8,7 +8,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 
 		public static void LogException(Exception e)
@@ -20,7 +19,6 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time { get { return (float)Host.clock; } }
 		public static float deltaTime { get { return Host.Step; } }
 	}
 
@@ -30,23 +28,12 @@ namespace UnityEngine
 		public static DeviceOrientation deviceOrientation { get { return Host.DeviceOrientation; } }
 	}
 
-	public enum KeyCode
-	{
-		None,
-		Backspace, Tab, Return, Escape, Space, Delete,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Keypad0, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
-		KeypadPeriod, KeypadDivide, KeypadMultiply, KeypadMinus, KeypadPlus, KeypadEnter,
-		UpArrow, DownArrow, RightArrow, LeftArrow,
-		F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-		LeftShift, RightShift, LeftControl, RightControl, LeftAlt, RightAlt,
-	}
+	public enum KeyCode { None, R, T, UpArrow }
 
-	public enum EventType { MouseDown, MouseUp, KeyDown, KeyUp, Repaint, Layout }
+	public enum EventType { KeyDown }
 
 	[Flags]
-	public enum EventModifiers { None = 0, Shift = 1, Control = 2, Alt = 4, Command = 8, Numeric = 16, CapsLock = 32, FunctionKey = 64 }
+	public enum EventModifiers { None = 0, Control = 2, Alt = 4 }
 
 	public class Event
 	{
@@ -54,18 +41,13 @@ namespace UnityEngine
 		public KeyCode keyCode;
 		public EventModifiers modifiers;
 
-		public bool shift { get { return (modifiers & EventModifiers.Shift) != 0; } }
-		public bool control { get { return (modifiers & EventModifiers.Control) != 0; } }
-		public bool alt { get { return (modifiers & EventModifiers.Alt) != 0; } }
-		public bool command { get { return (modifiers & EventModifiers.Command) != 0; } }
-
 		// The event being handled by OnGUI; null outside OnGUI.
 		public static Event current { get; set; }
 	}
 
 	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
 
-	public enum RuntimePlatform { WindowsEditor, WindowsPlayer, OSXEditor, OSXPlayer, LinuxEditor, LinuxPlayer, Android, IPhonePlayer, WebGLPlayer }
+	public enum RuntimePlatform { WindowsPlayer, Android }
 
 	public static class Application
 	{
