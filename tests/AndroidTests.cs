@@ -17,6 +17,11 @@ public class AndroidTests {
 		return Demarrage.Ecran ();
 	}
 
+	// The menu's animator parameter menuOpen, as the code sets it.
+	static bool Menu_ouvert (InterfaceMenuController_Android m) {
+		return m.MenuPanelAnim.Parameters.Any (p => p.Key == "menuOpen" && true.Equals (p.Value));
+	}
+
 	// What the screen shows of the world, without the panels.
 	static string Monde () {
 		return string.Join ("\n", Demarrage.Ecran ().Split ('\n').Where (l => !l.Contains ("Panel_")));
@@ -52,12 +57,12 @@ public class AndroidTests {
 		InterfaceMenuController_Android m = Android ();
 		InterfaceGlobalController g = m.GetComponent<InterfaceGlobalController> ();
 		Clic ("Menu");
-		Assert.True (m.PanelMenu.activeSelf && g.menu_on && !g.joystick_on && m.MenuPanelAnim.GetBool ("menuOpen"));
+		Assert.True (m.PanelMenu.activeSelf && g.menu_on && !g.joystick_on && Menu_ouvert (m));
 		Assert.Same (m.image_bt_clicked, m.bt_main_menu.GetComponent<Image> ().sprite);
 		Clic ("Mounts");
 		Assert.Contains ("Panel_Menu: \"Menu\" [Options]", Clic ("Main Menu"));
 		Clic ("Menu");
-		Assert.False (m.PanelMenu.activeSelf || g.menu_on || m.MenuPanelAnim.GetBool ("menuOpen"));
+		Assert.False (m.PanelMenu.activeSelf || g.menu_on || Menu_ouvert (m));
 		Assert.Same (m.image_bt, m.bt_main_menu.GetComponent<Image> ().sprite);
 		// each submenu on the way is drawn with its Main Menu button
 		foreach (string chemin in new[] { "Effects|Aura On", "Effects|Spells|Glow On", "Mounts|Horse On", "Player Anims|Dance|Salsa", "Scenes|Lofts|Loft 1" }) {
