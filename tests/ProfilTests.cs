@@ -85,9 +85,10 @@ public class ProfilTests {
 		return GameObject.Find ("Canvas").transform.Find (chemin).GetComponent<Image> ().sprite;
 	}
 
-	static byte[] Fichier_image (int largeur, int hauteur, bool jpg) {
-		Texture2D t = new Texture2D (largeur, hauteur);
-		return jpg ? t.EncodeToJPG () : t.EncodeToPNG ();
+	// A picture file, encoded as the code encodes one: LoadImage reads it by its content, whether it
+	// is named .jpg or .png.
+	static byte[] Fichier_image (int largeur, int hauteur) {
+		return new Texture2D (largeur, hauteur).EncodeToJPG ();
 	}
 
 	static Texture2D Lire (byte[] octets) {
@@ -137,8 +138,8 @@ public class ProfilTests {
 	[Fact]
 	public void Online_pictures_come_from_port_8080_jpg_then_png_else_the_default () {
 		using (Web web = new Web ()) {
-			web.fichiers ["/images_profil_avatars/Red_Fox.jpg"] = Fichier_image (30, 40, true);
-			web.fichiers ["/images_profil_avatars/Bob.png"] = Fichier_image (20, 20, false);
+			web.fichiers ["/images_profil_avatars/Red_Fox.jpg"] = Fichier_image (30, 40);
+			web.fichiers ["/images_profil_avatars/Bob.png"] = Fichier_image (20, 20);
 			Jouer (new[] { "--name", "Red Fox", "--online", "--level", "111111" }, "click Options", "click Player picture",
 				"receive enter id=7 name=Bob", "wait 2", "click All profiles",
 				"receive GtPl user=Bob sfs_id=7 room_id=1 avtype=B genre=M nb=2", "receive GtPl user=Eve sfs_id=8 room_id=1 avtype=D genre=F nb=2", "wait 2");
@@ -159,7 +160,7 @@ public class ProfilTests {
 	public void Picked_picture_is_resized_beside_the_original_shown_and_posted_only_online () {
 		string dossier = Directory.CreateTempSubdirectory ().FullName;
 		string source = Path.Combine (dossier, "photo.png"), copie = Path.Combine (dossier, "Red_Fox.jpg");
-		File.WriteAllBytes (source, Fichier_image (400, 540, false));
+		File.WriteAllBytes (source, Fichier_image (400, 540));
 		try {
 			using (Web web = new Web ()) {
 				Jouer (new[] { "--name", "Red Fox" }, "click Options", "click Profile", "click Load picture", "pick " + source, "wait 1");

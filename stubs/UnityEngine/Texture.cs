@@ -1,6 +1,6 @@
 // Stand-in for Unity's pictures: UnityEngine.Texture, Texture2D, RenderTexture, Graphics.Blit and
 // Sprite. Pixels are real RGBA colours kept on the CPU, row 0 at the bottom as in Unity; PNG and
-// JPG are decoded with StbImageSharp and encoded with StbImageWriteSharp.
+// JPG are decoded with StbImageSharp, and JPG is encoded with StbImageWriteSharp.
 using System;
 using System.IO;
 
@@ -42,15 +42,6 @@ namespace UnityEngine
 			Array.Copy(colors, pixels, pixels.Length);
 		}
 
-		// Coordinates outside the texture wrap around (the default repeat wrap mode).
-		public Color GetPixel(int x, int y)
-		{
-			if (w == 0 || h == 0) return Color.clear;
-			x = ((x % w) + w) % w;
-			y = ((y % h) + h) % h;
-			return pixels[y * w + x];
-		}
-
 		public void SetPixel(int x, int y, Color color)
 		{
 			if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = color;
@@ -89,13 +80,6 @@ namespace UnityEngine
 		{
 			MemoryStream stream = new MemoryStream();
 			new StbImageWriteSharp.ImageWriter().WriteJpg(TopDownBytes(), w, h, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, stream, quality);
-			return stream.ToArray();
-		}
-
-		public byte[] EncodeToPNG()
-		{
-			MemoryStream stream = new MemoryStream();
-			new StbImageWriteSharp.ImageWriter().WritePng(TopDownBytes(), w, h, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, stream);
 			return stream.ToArray();
 		}
 
@@ -146,8 +130,6 @@ namespace UnityEngine
 		public static RenderTexture active { get; set; }
 
 		public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0) { return new RenderTexture(width, height, depthBuffer); }
-
-		public static void ReleaseTemporary(RenderTexture temp) { }
 	}
 
 	public static class Graphics
@@ -171,11 +153,10 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
 		{
-			return new Sprite { texture = texture, rect = rect };
+			return new Sprite { texture = texture };
 		}
 	}
 }
