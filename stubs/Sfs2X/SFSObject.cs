@@ -18,15 +18,11 @@ namespace Sfs2X.Entities.Data
 		int GetInt(string key);
 		float GetFloat(string key);
 		bool GetBool(string key);
-		bool ContainsKey(string key);
-		string[] GetKeys();
 	}
 
 	public class SFSObject : ISFSObject
 	{
 		readonly Dictionary<string, object> data = new Dictionary<string, object>();
-
-		public static SFSObject NewInstance() { return new SFSObject(); }
 
 		public void PutUtfString(string key, string val) { data[key] = val; }
 		public void PutInt(string key, int val) { data[key] = val; }
@@ -37,8 +33,6 @@ namespace Sfs2X.Entities.Data
 		public int GetInt(string key) { return System.Convert.ToInt32(data[key], CultureInfo.InvariantCulture); }
 		public float GetFloat(string key) { return System.Convert.ToSingle(data[key], CultureInfo.InvariantCulture); }
 		public bool GetBool(string key) { return System.Convert.ToBoolean(data[key], CultureInfo.InvariantCulture); }
-		public bool ContainsKey(string key) { return data.ContainsKey(key); }
-		public string[] GetKeys() { return data.Keys.ToArray(); }
 
 		public override string ToString()
 		{
@@ -55,13 +49,11 @@ namespace Sfs2X.Requests
 	{
 		public string Command;
 		public ISFSObject Parameters;
-		public Room Room;
 
-		public ExtensionRequest(string extCmd, ISFSObject parameters, Room room = null)
+		public ExtensionRequest(string extCmd, ISFSObject parameters)
 		{
 			Command = extCmd;
 			Parameters = parameters;
-			Room = room;
 		}
 
 		public override string ToString() { return Command + " " + Parameters; }
@@ -70,14 +62,11 @@ namespace Sfs2X.Requests
 	public class ObjectMessageRequest : IRequest
 	{
 		public ISFSObject Object;
-		public Room Room;
-		public ICollection<User> Recipients;
 
+		// The room and the recipients are taken and not kept; only the object is.
 		public ObjectMessageRequest(ISFSObject obj, Room targetRoom = null, ICollection<User> recipients = null)
 		{
 			Object = obj;
-			Room = targetRoom;
-			Recipients = recipients;
 		}
 
 		public override string ToString() { return "ObjectMessage " + Object; }

@@ -20,7 +20,7 @@ namespace Sfs2X
 		// The server's address: a setting (GAME_SERVER_HOST) that points at this machine by default.
 		public string CurrentIp = Environment.GetEnvironmentVariable("GAME_SERVER_HOST") ?? "127.0.0.1";
 		public string HttpUploadURI { get { return "http://" + CurrentIp + ":8080/upload"; } }
-		public Room LastJoinedRoom = new Room(1, "main");
+		public Room LastJoinedRoom = new Room(1);
 		public UserManager UserManager = new UserManager();
 
 		public void AddEventListener(string type, EventListenerDelegate listener)
@@ -125,7 +125,6 @@ namespace Sfs2X.Entities
 	public class Room
 	{
 		public int Id;
-		public string Name;
-		public Room(int id, string name) { Id = id; Name = name; }
+		public Room(int id) { Id = id; }
 	}
 }

@@ -1,7 +1,7 @@
-// Stand-in for the SimpleFileBrowser asset's FileBrowser: no dialog is drawn. WaitForLoadDialog
-// waits until the host names the picked file with Pick; Result then holds its path.
+// Stand-in for the SimpleFileBrowser asset's FileBrowser: no dialog is drawn, so filters and quick
+// links are taken and not kept. WaitForLoadDialog waits until the host names the picked file with
+// Pick; Result then holds its path.
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace SimpleFileBrowser
@@ -10,29 +10,15 @@ namespace SimpleFileBrowser
 	{
 		public class Filter
 		{
-			public string name;
-			public string[] extensions;
-			public Filter(string name, string[] extensions) { this.name = name; this.extensions = extensions; }
+			public Filter(string name, string[] extensions) { }
 		}
 
-		public static bool ShowAllFilesFilter;
-		public static readonly List<Filter> Filters = new List<Filter>();
-		public static readonly Dictionary<string, string> QuickLinks = new Dictionary<string, string>();
 		public static bool IsOpen;
 		public static string Result;
 
-		public static void SetFilters(bool showAllFilesFilter, Filter[] filters)
-		{
-			ShowAllFilesFilter = showAllFilesFilter;
-			Filters.Clear();
-			Filters.AddRange(filters);
-		}
+		public static void SetFilters(bool showAllFilesFilter, Filter[] filters) { }
 
-		public static bool AddQuickLink(string name, string path, Sprite icon)
-		{
-			QuickLinks[name] = path;
-			return true;
-		}
+		public static bool AddQuickLink(string name, string path, Sprite icon) { return true; }
 
 		public static IEnumerator WaitForLoadDialog(bool folderMode, string initialPath, string title, string loadButtonText)
 		{
