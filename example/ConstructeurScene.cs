@@ -6,7 +6,6 @@ using UnityEngine.UI;
 
 public static partial class ConstructeurScene {
 	public static readonly Color orange = new Color (1.0f, 0.64f, 0.0f);
-	public static readonly Color bleu = new Color (0.788f, 1.0f, 1.0f);
 
 	public static GameObject Objet (string nom, GameObject parent, params Type[] composants) {
 		GameObject go = new GameObject (nom, composants);

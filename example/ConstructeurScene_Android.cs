@@ -48,9 +48,6 @@ public static partial class ConstructeurScene {
 		joystick.bt_f2 = vitesses [1];
 		joystick.bt_f3 = vitesses [2];
 		joystick.bt_f4 = vitesses [3];
-		// no script zooms: the buttons are there, unlabelled and unwired
-		joystick.zoom_in = Bouton ("Zoom_in", m.PanelJoystick, string.Empty, null, null).GetComponent<Button> ();
-		joystick.zoom_out = Bouton ("Zoom_out", m.PanelJoystick, string.Empty, null, null).GetComponent<Button> ();
 
 		// options: the list of options, or the profile
 		m.panel_options = Objet ("Panel_options", android, typeof (OptionsAndroidController));
