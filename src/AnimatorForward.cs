@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Forwards the avatar's walk animation; seats switch it off while the avatar sits.
+/// A component of the avatar with no behaviour of its own: seats only switch it off while the
+/// avatar sits and on again when it stands up.
 /// </summary>
 public class AnimatorForward : MonoBehaviour {
 }
