@@ -19,9 +19,12 @@ public class ProfilTests {
 
 	/// <summary>
 	/// The server's web part: serves the files it holds, answers 404 otherwise, keeps what is asked
-	/// and the body of a POST.
+	/// and the body of a POST. While it listens, the server address that a connection takes when it
+	/// is made (GAME_SERVER_HOST) is its own, whatever the variable was set to.
 	/// </summary>
 	sealed class Web : IDisposable {
+		const string adresse = "127.0.0.1";
+		readonly string adresse_avant = Environment.GetEnvironmentVariable ("GAME_SERVER_HOST");
 		readonly HttpListener ecoute;
 		public readonly Dictionary<string, byte[]> fichiers = new Dictionary<string, byte[]> ();
 		public readonly List<string> demandes = new List<string> ();
@@ -30,15 +33,16 @@ public class ProfilTests {
 		public Web () {
 			for (int essai = 1; ; essai++) {
 				ecoute = new HttpListener ();
-				ecoute.Prefixes.Add ("http://127.0.0.1:8080/");
+				ecoute.Prefixes.Add ("http://" + adresse + ":8080/");
 				try {
 					ecoute.Start ();
 					break;
 				} catch (HttpListenerException e) {
-					Assert.True (essai < 20, "127.0.0.1:8080 stays busy (" + e.Message + "): the code fixes that port, free it to run this test");
+					Assert.True (essai < 20, adresse + ":8080 stays busy (" + e.Message + "): the code fixes that port, free it to run this test");
 					Thread.Sleep (500);
 				}
 			}
+			Environment.SetEnvironmentVariable ("GAME_SERVER_HOST", adresse);
 			Task.Run (Servir);
 		}
 
@@ -70,6 +74,7 @@ public class ProfilTests {
 
 		public void Dispose () {
 			ecoute.Close ();
+			Environment.SetEnvironmentVariable ("GAME_SERVER_HOST", adresse_avant);
 		}
 	}
 
