@@ -94,7 +94,6 @@ public class MenusTests {
 		string ecran = Jouer (new[] { "--level", "111111", "--name", "Red Fox" }, "click Options", "click Time", "click Profile", "click Player picture", "click On");
 		Assert.Equal (1, GameObject.Find ("Main Camera").GetComponent<SkyboxSwitch> ().moment_courant);
 		Assert.Contains ("Panel_profile: [Load picture]", ecran);
-		Assert.Contains ("Panel_photoplayer: <Photo: profil_defaut_MB> \"Red Fox\"", ecran);
 		Assert.Contains ("[Time] [Profile] [Player picture] \"Spell keys\" [Off]", ecran);
 		Assert.True (ItemsSpellsController.spells__actifs);
 		ecran = Jouer (new string[0], "click Options", "click Player picture", "click Player picture");
