@@ -91,7 +91,7 @@ public class MenusTests {
 
 	[Fact]
 	public void Options_time_profile_picture_and_spell_keys () {
-		string ecran = Jouer (new[] { "--level", "111111", "--name", "Red Fox" }, "click Options", "click Time", "click Profile", "click Player picture", "click On");
+		string ecran = Jouer (new[] { "--level", "111111" }, "click Options", "click Time", "click Profile", "click Player picture", "click On");
 		Assert.Equal (1, GameObject.Find ("Main Camera").GetComponent<SkyboxSwitch> ().moment_courant);
 		Assert.Contains ("Panel_profile: [Load picture]", ecran);
 		Assert.Contains ("[Time] [Profile] [Player picture] \"Spell keys\" [Off]", ecran);
