@@ -104,7 +104,7 @@ public static class Demarrage {
 			Host.DeviceOrientation = reste == "landscape" ? DeviceOrientation.LandscapeLeft : DeviceOrientation.Portrait;
 			break;
 		case "pick":
-			FileBrowser.Pick (reste);
+			FileBrowser.Pick (reste.Length == 0 ? null : reste);
 			break;
 		case "receive":
 			Recevoir (mots [1], mots.Skip (2));
@@ -182,8 +182,8 @@ public static class Demarrage {
 	}
 
 	/// <summary>
-	/// A message from the server: "enter", "exit" or "lost" with id= and name= for a user, or else
-	/// an extension response with its parameters.
+	/// A message from the server: "enter" or "exit" with id= and name= for a user, "lost" (the
+	/// client's connection, which names no user), or else an extension response with its parameters.
 	/// </summary>
 	public static void Recevoir (string cmd, IEnumerable<string> parametres) {
 		Dictionary<string, object> args = new Dictionary<string, object> ();
@@ -203,9 +203,11 @@ public static class Demarrage {
 		switch (cmd) {
 		case "enter":
 		case "exit":
-		case "lost":
-			type = cmd == "enter" ? SFSEvent.USER_ENTER_ROOM : cmd == "exit" ? SFSEvent.USER_EXIT_ROOM : SFSEvent.CONNECTION_LOST;
+			type = cmd == "enter" ? SFSEvent.USER_ENTER_ROOM : SFSEvent.USER_EXIT_ROOM;
 			args ["user"] = new User (data.GetInt ("id"), data.GetUtfString ("name") ?? "user " + data.GetUtfString ("id"));
+			break;
+		case "lost":
+			type = SFSEvent.CONNECTION_LOST;
 			break;
 		default:
 			type = SFSEvent.EXTENSION_RESPONSE;
