@@ -665,20 +665,20 @@ public class InterfaceMenuController : MonoBehaviour {
             bt.SetIsOn(!bt.IsOn);
         }
 
-        // The Player Anims button stays visible off a vehicle, and on a vehicle only if it has an
-        // AnimsVehicule component.
+        // The Player Anims button, where the scene has one, stays visible off a vehicle, and on a
+        // vehicle only if it has an AnimsVehicule component.
         if (VehiculeSeatController.vehicule_linked_to_player != null)
         {
             
             AnimsVehicule anims_vehicule_link_player = VehiculeSeatController.vehicule_linked_to_player.GetComponent<AnimsVehicule>();
             if (anims_vehicule_link_player == null)
             {
-                Menu_main.get_button(Menu_Main_bt_Player_Anims).SetActif(false);
+                Menu_main.get_button(Menu_Main_bt_Player_Anims)?.SetActif(false);
             }
         }
         else
         {
-            Menu_main.get_button(Menu_Main_bt_Player_Anims).SetActif(true);
+            Menu_main.get_button(Menu_Main_bt_Player_Anims)?.SetActif(true);
         }
     }
 

@@ -558,9 +558,10 @@ public class VehiculeSeatController : MonoBehaviour
 	{
 		bool bool_return = true;
 		Animator animVehicule = vehicule.GetComponent<Animator>();
-		if (animVehicule)
+		// An animator with no clip playing in layer 0 has nothing to wait for.
+		if (animVehicule && animVehicule.GetCurrentAnimatorClipInfo(0).Length > 0)
 		{
-			// Reads the first clip of layer 0; an empty clip list would make this index throw.
+			// Reads the first clip of layer 0.
 			string clip_name = animVehicule.GetCurrentAnimatorClipInfo(0)[0].clip.name.ToLower();
 			if (!clip_name.Contains("idle"))
 			{

@@ -196,7 +196,11 @@ public class VesselSeatController:VehiculeSeatController{
 
 		if(current_player!=null)
 		{
+			// The empty holder that OnSeat_siege_passager put under the seat goes with the player.
+			Transform teleguide=current_player.transform.parent;
 			current_player.transform.parent=null;
+			if(teleguide!=null && teleguide.parent==transform)
+				Destroy(teleguide.gameObject);
 
 			AvatarAnimController acc= current_player.GetComponentInChildren<AvatarAnimController>();
 			if(acc)

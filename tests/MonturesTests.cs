@@ -36,7 +36,17 @@ public class MonturesTests {
 		Assert.StartsWith ("LocalPlayer (5, 0.5, 11) speed 1", Ligne (ecran, "LocalPlayer"));
 		Assert.Equal ("Main Camera follows LocalPlayer", Ligne (ecran, "Main Camera"));
 		Assert.Contains ("[Player Anims]", Ligne (ecran, "Panel_MenuMain"));
+		Assert.EndsWith ("anim Driver=False Anim=2", Ligne (ecran, "Horse"));
 		Assert.DoesNotContain ("Horse (", Encore ("click Mounts", "click Horse Off"));
+	}
+
+	[Fact]
+	public void A_mount_without_anims_is_ridden_and_left_in_a_scene_without_player_anims () {
+		Jouer (new string[0]);
+		GameObject.FindWithTag ("ntwkCtrl").GetComponent<MultiSceneControler> ().get_options_scene_AFFICHEE ("Loft 1").Menu_Anims_actif = false;
+		string ecran = Encore ("click Scenes", "click Lofts", "click Loft 1", "click Mounts", "click Shuttle On", "seat 151/Seat");
+		Assert.Equal ("Panel_MenuMain: [Chat] [Options] [Scenes] [Effects] [Cloakroom] [Seat Off] [Home] [Quit]", Ligne (ecran, "Panel_MenuMain"));
+		Assert.StartsWith ("LocalPlayer (5, 0, 9) speed 1", Ligne (Encore ("click Seat Off"), "LocalPlayer"));
 	}
 
 	[Fact]
