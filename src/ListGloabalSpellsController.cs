@@ -143,7 +143,8 @@ public class ListGloabalSpellsController : MonoBehaviour {
     /// </summary>
     void init_liste_vaisseaux()
     {
-        liste_noms_vaisseaux = new List<Nom_GlobalSpell>();
+        // Emptied in place, so the list on screen stays this same instance.
+        liste_noms_vaisseaux.Clear();
         liste_noms_vaisseaux.Add(new Nom_GlobalSpell(liste_noms_vaisseaux_destroyall, true));
         GameObject[] liste_navettes = GameObject.FindGameObjectsWithTag("myVehicule");
         List<Shuttle_GO> liste_shuttle_go = new List<Shuttle_GO>();
@@ -323,7 +324,9 @@ public class ListGloabalSpellsController : MonoBehaviour {
             {
                 if (nomg.nom.Equals(nom))
                 {
-                    spell_ctrlr.SendDestroyForceSpellPerso(nomg.param_1_int, nomg.GO.name, false);
+                    // A shuttle already gone from the scene needs no request.
+                    if (nomg.GO)
+                        spell_ctrlr.SendDestroyForceSpellPerso(nomg.param_1_int, nomg.GO.name, false);
                     break;
                 }
             }
@@ -338,9 +341,10 @@ public class ListGloabalSpellsController : MonoBehaviour {
         // list.
         yield return new WaitForSeconds(3.0f);
         init_liste_vaisseaux();
-        // Switches the panel to the shuttle list even if the user moved to another list during the
-        // wait, without changing the title.
-        liste_noms_courante = liste_noms_vaisseaux;
-        afficher_liste();
+        // Redrawn only while the shuttle list is still the one on screen.
+        if (liste_noms_courante == liste_noms_vaisseaux)
+        {
+            afficher_liste();
+        }
     }
 }

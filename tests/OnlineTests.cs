@@ -110,7 +110,7 @@ public class OnlineTests {
 		Assert.Equal ("OBEall {cmd=OBEall, on=True}", Envois ().Single ());
 		Assert.Contains ("player_formal", ecran);
 		ecran = Encore ("receive enter id=7 name=Bob", "receive SpLi sid=7 effect=151 snme=Bob linked=2 levelcode=0 genre=M last_rb_anim=0 X=1 Y=0 Z=1 T=0 U=0 V=0 W=1",
-			"click Next list", "click Bob´s Shuttle", "receive DFSpPerso sid=7 spell_code=151 DestroyAll=false");
+			"click Next list", "click GlobalSpells", "click GlobalSpells", "click Bob´s Shuttle", "receive DFSpPerso sid=7 spell_code=151 DestroyAll=false");
 		Assert.Contains ("DFSpPerso {cmd=DFSpPerso, sid=7, spell_code=151, DestroyAll=False}", Envois ());
 		Assert.Contains ("[Destroy All] [Bob´s Shuttle]", ecran);
 		Assert.Contains ("\"Destroy Perso Shuttles\" [Next list] [Destroy All]\n", Encore ("wait 3") + "\n");
