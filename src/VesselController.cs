@@ -129,7 +129,7 @@ public class VesselController : MonoBehaviour
                         }
                     }
                 }
-                else
+                else if (shipObject_ROOM == smartFox.LastJoinedRoom.Id)
                 {
                     GameObject k = Instantiate(FlyShipPrefab, new Vector3(itemX, itemY, itemZ), new Quaternion(itemT, itemU, itemV, itemW));
                     k.name = shipID;
@@ -148,9 +148,8 @@ public class VesselController : MonoBehaviour
                     if (go2 == null)
                     {
                         // A placeholder vessel is spawned far from the play area when the seat
-                        // message arrives before the vessel itself. Note that the quaternion (0,
-                        // 0, 0, 0) is not a unit rotation.
-                        GameObject k1 = Instantiate(FlyShipPrefab, new Vector3(100000, 100000, 100000), new Quaternion(0, 0, 0, 0));
+                        // message arrives before the vessel itself.
+                        GameObject k1 = Instantiate(FlyShipPrefab, new Vector3(100000, 100000, 100000), Quaternion.identity);
                         k1.name = idVesselflyingSSRem;
                         go2 = k1;
                     }

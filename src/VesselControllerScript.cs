@@ -604,9 +604,10 @@ public class VesselControllerScript : MonoBehaviour
 
     public void OnConnectionLost(BaseEvent evt)
     {
-        // Unlike the other handlers, this one reads a "user" parameter and casts it to User.
-        User user = (User)evt.Params["user"];
-        if (user.Id == StaticSwitches.sfs_id)
+        // Unlike the other handlers, this one reads a "user" parameter and casts it to User; the
+        // client's own connection lost carries none.
+        User user = evt.Params.ContainsKey("user") ? (User)evt.Params["user"] : null;
+        if (user == null || user.Id == StaticSwitches.sfs_id)
         {
             // A pilot losing the connection still tries to store the vessel's last position.
             if (is_player_pilot())

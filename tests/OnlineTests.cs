@@ -102,6 +102,9 @@ public class OnlineTests {
 		Assert.Contains ("Ship_9 (1, 2, 3)", ecran);
 		Assert.Contains ("Ship_10 (20, 1.5, 2) on remote_7", ecran);
 		Assert.Equal (new[] { "LaPo", "GtSt", "LaPo", "GtSt", "FrcTr", "AdStA" }, SFS2X_Connection.Connection.Sent.OfType<ExtensionRequest> ().Select (r => r.Command));
+		Assert.DoesNotContain ("Ship_11", Encore ("receive InitV shipID=Ship_11 x=1 y=2 z=3 t=0 u=0 v=0 w=1 ROOM=2"));
+		Jouer ("111111", "seat GreatShuttle/chair00", "receive UpSt seat=0 sid=1 auto=false shipID=GreatShuttle", "receive lost");
+		Assert.Contains ("VePo {cmd=VePo, shipID=GreatShuttle, base=Game, x=20, y=0, z=0, t=0, u=0, v=0, w=1}", Envois ());
 	}
 
 	[Fact]
