@@ -246,7 +246,7 @@ public class ProfileController : MonoBehaviour {
          else
          {
               GameObject PanelPlayerProfil = GameObject.Find("PanelPlayerProfil");
-              if (PanelPlayerProfil != null)
+              if (PanelPlayerProfil != null && remote != null)
               {
                  // On failure, the previously stored sprite of that avatar is shown instead of a
                  // type default.
@@ -360,6 +360,9 @@ public class ProfileController : MonoBehaviour {
 
         // Waits until the file dialog is closed before reading its result.
         yield return FileBrowser.WaitForLoadDialog(false, null, "Load File", "Load");
+        // A cancelled dialog leaves no file to load.
+        if (FileBrowser.Result == null)
+            yield break;
 
             //Utilisation du nom du player à la place
             string nom_avatar = StaticSwitches.avatarName;
@@ -369,14 +372,14 @@ public class ProfileController : MonoBehaviour {
             // images are looked up by player name.
             string nom_image2 = nom_avatar + ".jpg";
 
-            string path = Path.GetDirectoryName(FileBrowser.Result);
+            string path = Path.GetTempPath();
             string path_image2 = Path.Combine(path, nom_image2);
 
-            // Writes a 200 by 270 JPG beside the original, so a file with that name in the same
-            // folder is overwritten.
+            // Writes a 200 by 270 JPG into the temporary folder, so the original and the other
+            // files of its folder are left as they are.
             resize_image(FileBrowser.Result, path_image2);
 
-            string path2 = Path.Combine(Path.GetDirectoryName(FileBrowser.Result), nom_image2);
+            string path2 = Path.Combine(path, nom_image2);
             Sprite image_profile_sprite = LoadNewSprite(path2);
 
             image_profil.GetComponent<Image>().sprite = image_profile_sprite;
@@ -518,6 +521,7 @@ public class ProfileController : MonoBehaviour {
         nTex.ReadPixels(new Rect(0, 0, newWidth, newHeight), 0, 0);
         nTex.Apply();
         RenderTexture.active = null;
+        RenderTexture.ReleaseTemporary(rt);
         return nTex;
     }
 

@@ -162,9 +162,9 @@ public class ProfilTests {
 	}
 
 	[Fact]
-	public void Picked_picture_is_resized_beside_the_original_shown_and_posted_only_online () {
+	public void Picked_picture_is_resized_into_the_temporary_folder_shown_and_posted_only_online () {
 		string dossier = Directory.CreateTempSubdirectory ().FullName;
-		string source = Path.Combine (dossier, "photo.png"), copie = Path.Combine (dossier, "Red_Fox.jpg");
+		string source = Path.Combine (dossier, "photo.png"), copie = Path.Combine (Path.GetTempPath (), "Red_Fox.jpg");
 		File.WriteAllBytes (source, Fichier_image (400, 540));
 		try {
 			using (Web web = new Web ()) {
@@ -183,6 +183,13 @@ public class ProfilTests {
 				int debut = corps.IndexOf ("\r\n\r\n") + 4;
 				Texture2D envoye = Lire (web.envoi.Skip (debut).Take (corps.LastIndexOf ("\r\n--") - debut).ToArray ());
 				Assert.Equal ("200x270", envoye.width + "x" + envoye.height);
+
+				// A picture already named after the player stays as it was; a cancelled dialog changes nothing.
+				string meme_nom = Path.Combine (dossier, "Red_Fox.jpg");
+				File.Copy (source, meme_nom);
+				Jouer (new[] { "--name", "Red Fox", "--online" }, "click Options", "click Profile", "click Load picture", "pick " + meme_nom, "wait 2", "click Load picture", "pick");
+				Assert.Equal (File.ReadAllBytes (source), File.ReadAllBytes (meme_nom));
+				Assert.Equal (270, Photo (profile_panel).texture.height);
 			}
 		} finally {
 			Directory.Delete (dossier, true);

@@ -130,6 +130,9 @@ namespace UnityEngine
 		public static RenderTexture active { get; set; }
 
 		public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0) { return new RenderTexture(width, height, depthBuffer); }
+
+		// Pixels live on the CPU here, so a released texture is left to the garbage collector.
+		public static void ReleaseTemporary(RenderTexture temp) { }
 	}
 
 	public static class Graphics
