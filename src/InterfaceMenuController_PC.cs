@@ -889,9 +889,9 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 			Clear_Panel_PlayersProfiles(child);
 			if (child.gameObject.tag == "ProfilePlayer")
 			{
-				// DestroyImmediate removes old profile panels at once, so they are gone before new
-				// ones are added in the same frame.
-				DestroyImmediate(child.gameObject);
+				// Destroy takes effect at the end of the frame, so the walk over the children is not
+				// shifted by the panels it removes.
+				Destroy(child.gameObject);
 			}
 
 		}
