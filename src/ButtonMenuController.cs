@@ -35,7 +35,7 @@ public class ButtonMenuController : MonoBehaviour {
 
 		var colors = gameObject.GetComponent<Button>().colors;
 
-		if ((my_button.Type == 1) || (my_button.Type == 3)) {
+		if ((my_button.Type == Button_menu.TYPE_BOUTON_1POINT) || (my_button.Type == Button_menu.TYPE_BOUTON_CLASSIQUE)) {
 			if (my_button.IsOn) {
 				colors.normalColor = color_bt_on;
 			} else {

@@ -80,32 +80,32 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 	#region Create buttons
 	protected override void init_Main_Menu() {
 		base.init_Main_Menu ();
-		Menu_main.Add_bt_menu (Menu_Main_bt_Quit, 3);
+		Menu_main.Add_bt_menu (Menu_Main_bt_Quit, Button_menu.TYPE_BOUTON_CLASSIQUE);
 	}
 
 	protected override void init_Anims_avatar_Menu() {
 		base.init_Anims_avatar_Menu ();
-		Menu_anims_avatar.Add_bt_menu (Menus_bt_Main_Menu, 3);
+		Menu_anims_avatar.Add_bt_menu (Menus_bt_Main_Menu, Button_menu.TYPE_BOUTON_CLASSIQUE);
 	}
 
 	protected override void init_Effects_Menu() {
 		base.init_Effects_Menu ();
-		Menu_effects.Add_bt_menu (Menus_bt_Main_Menu, 3);
+		Menu_effects.Add_bt_menu (Menus_bt_Main_Menu, Button_menu.TYPE_BOUTON_CLASSIQUE);
 	}
 
 	protected override void init_menu_Spells() {
 		base.init_menu_Spells ();
-		Menu_effects_spells.Add_bt_menu (Menus_bt_Main_Menu, 3);
+		Menu_effects_spells.Add_bt_menu (Menus_bt_Main_Menu, Button_menu.TYPE_BOUTON_CLASSIQUE);
 	}
 
 	protected override void init_Mounts_Menu () {
 		base.init_Mounts_Menu ();
-		Menu_mounts.Add_bt_menu (Menus_bt_Main_Menu, 3);
+		Menu_mounts.Add_bt_menu (Menus_bt_Main_Menu, Button_menu.TYPE_BOUTON_CLASSIQUE);
 	}
 
 	protected override void init_Anims_dance_avatar_Menu() {
 		base.init_Anims_dance_avatar_Menu ();
-		Menu_anims_dance.Add_bt_menu (Menus_bt_Main_Menu, 3);
+		Menu_anims_dance.Add_bt_menu (Menus_bt_Main_Menu, Button_menu.TYPE_BOUTON_CLASSIQUE);
 	}
 
 	protected override void init_Menu_Quit() {
@@ -141,15 +141,15 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 
 	protected override void init_Centralize_Menu () {
 		base.init_Centralize_Menu ();
-		this.Menu_centralize.Add_bt_menu (Menus_bt_Main_Menu, 3);
+		this.Menu_centralize.Add_bt_menu (Menus_bt_Main_Menu, Button_menu.TYPE_BOUTON_CLASSIQUE);
 	}
 
 	protected override void init_SceneTeleport_Menu() {
 		base.init_SceneTeleport_Menu ();
 		if (this.Menu_SceneTeleport_Lofts.Count > 0) {
-			this.Menu_SceneTeleport_Lofts.Add_bt_menu (Menus_bt_Main_Menu, 3);
+			this.Menu_SceneTeleport_Lofts.Add_bt_menu (Menus_bt_Main_Menu, Button_menu.TYPE_BOUTON_CLASSIQUE);
 		}
-		this.Menu_SceneTeleport.Add_bt_menu (Menus_bt_Main_Menu, 3);
+		this.Menu_SceneTeleport.Add_bt_menu (Menus_bt_Main_Menu, Button_menu.TYPE_BOUTON_CLASSIQUE);
 	}
 
 	protected override void init_Cloackroom() {
@@ -251,7 +251,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 		fermer_menus ();
 		Panel_AccessScene.SetActive (true);
 
-		Current_Menu = 12;
+		Current_Menu = List_bt_menu.type_Menu_AccessScene;
 	}
 
 
@@ -369,7 +369,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 
 		base.MAJ_Bt_Mount (nom, on);
 
-		if ((menu_ouvert () == true) && (Current_Menu == 6)) {
+		if ((menu_ouvert () == true) && (Current_Menu == List_bt_menu.type_Menu_mounts)) {
 			Display_Menu (Menu_mounts);
 		}
 	}
@@ -378,7 +378,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 		
 		base.MAJ_Bt_Effect (nom, on);
 
-		if ((menu_ouvert () == true) && (Current_Menu == 5)) {
+		if ((menu_ouvert () == true) && (Current_Menu == List_bt_menu.type_Menu_effects)) {
 			Display_Menu (Menu_effects);
 		}
 	}
@@ -397,7 +397,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 		
 		base.MAJ_Menu_centralize ();
 
-		this.Menu_centralize.Add_bt_menu (Menus_bt_Main_Menu, 3);
+		this.Menu_centralize.Add_bt_menu (Menus_bt_Main_Menu, Button_menu.TYPE_BOUTON_CLASSIQUE);
 		Display_Menu (Menu_centralize);
 	}
 
@@ -425,7 +425,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 
 		switch (Current_Menu) {
 
-		case 1:
+		case List_bt_menu.type_Menu_main:
 			switch (nom) {
 			
 			case Menu_Main_bt_Options:
@@ -499,7 +499,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 			break;
 
 
-		case 3 :
+		case List_bt_menu.type_Menu_anims :
 			switch (nom) {
 
 			case Menus_bt_Main_Menu :
@@ -531,7 +531,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 			break;
 
 
-		case 4 :
+		case List_bt_menu.type_Menu_anims_dance :
 			switch (nom) {
 				
 			case Menus_bt_Main_Menu :
@@ -553,7 +553,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 
 
 
-		case 5 :
+		case List_bt_menu.type_Menu_effects :
 			switch (nom) {
 
 			case Menus_bt_Main_Menu :
@@ -582,7 +582,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 			}
 			break;
 
-		case 9 :
+		case List_bt_menu.type_Menu_effets_spells :
 			switch (nom) {
 				
 			case Menus_bt_Main_Menu :
@@ -603,7 +603,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 			break;
 
 			
-		case 6 :
+		case List_bt_menu.type_Menu_mounts :
 			switch (nom) {
 				
 			case Menus_bt_Main_Menu :
@@ -626,7 +626,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 			break;
 
 
-		case 7 :
+		case List_bt_menu.type_Menu_quit_confirm :
 			switch (nom) {
 
 			case "Cancel" :
@@ -640,7 +640,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 			break;
 
 
-		case 2 :
+		case List_bt_menu.type_Menu_centralize :
 			switch (nom) {
 				
 			case Menus_bt_Main_Menu :
@@ -654,7 +654,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 			}
 			break;
 
-		case 10 :
+		case List_bt_menu.type_Menu_SceneTeleport :
 			switch (nom) {
 				
 			case Menus_bt_Main_Menu :
@@ -671,7 +671,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 			}
 			break;
 			
-		case 11 :
+		case List_bt_menu.type_Menu_SceneTeleport_lofts :
 			switch (nom) {
 				
 			case Menus_bt_Main_Menu :
@@ -684,7 +684,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 			}
 			break;
 
-		case 12 :
+		case List_bt_menu.type_Menu_AccessScene :
 			AccessSceneController accesscontroller = Panel_AccessScene.GetComponent<AccessSceneController> ();
 			switch (nom) {
 				

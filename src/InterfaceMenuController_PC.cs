@@ -98,7 +98,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 		// Option rows are shown or hidden once at start; they are not reevaluated on scene change.
 		init_Menu_Option();
 		// The main menu is drawn last, after every panel has been set to its starting state.
-		Display_Menu(1);
+		Display_Menu(List_bt_menu.type_Menu_main);
 
 	}
 
@@ -126,7 +126,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 		Panel_IAMessage.SetActive(false);
 		Panel_Zappette.SetActive(false);
 		Panel_Liste_Global_Spells.SetActive(false);
-		Display_Menu(1);
+		Display_Menu(List_bt_menu.type_Menu_main);
 
 	}
 	protected override void init_Main_Menu()
@@ -134,19 +134,19 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 		base.init_Main_Menu();
 		if (Menu_Chat_actif)
 		{
-			Menu_main.Insert_bt_menu(Menu_Main_bt_Chat, 3, 0);
+			Menu_main.Insert_bt_menu(Menu_Main_bt_Chat, Button_menu.TYPE_BOUTON_CLASSIQUE, 0);
 		}
 		if (check_player_rights(Menu_Main_bt_GlobalSpells))
 		{
 			// Count - 2 places the global spells entry before the last two entries; this relies on
 			// options and quit being the last two at this point, which holds only because quit is
 			// added after this insert.
-			Menu_main.Insert_bt_menu(Menu_Main_bt_GlobalSpells, 3, Menu_main.Count - 2);	// insert le menu spell(global) avant options et quit
+			Menu_main.Insert_bt_menu(Menu_Main_bt_GlobalSpells, Button_menu.TYPE_BOUTON_CLASSIQUE, Menu_main.Count - 2);	// insert le menu spell(global) avant options et quit
 		}
 
 		init_global_spells_menu();
 		// Quit is appended last so that the insert above counts from before it.
-		Menu_main.Add_bt_menu(Menu_Main_bt_Quit, 2);
+		Menu_main.Add_bt_menu(Menu_Main_bt_Quit, Button_menu.TYPE_BOUTON_1COUP);
 
 
 
@@ -329,10 +329,8 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 	}
 
 	/// <summary>
-	/// Rebuilds one menu from its List_bt_menu: 1 main, 2 centralize, 3 anims, 4 dances, 5 effects,
-	/// 6 mounts, 7 quit confirm, 8 vessels, 9 spell effects, 10 scene teleport, 11 lofts, 12 scene
-	/// access. Unknown values fall back to the main menu. Only buttons whose IsActif() is true are
-	/// drawn.
+	/// Rebuilds one menu, named by its List_bt_menu type, from its List_bt_menu. Unknown values
+	/// fall back to the main menu. Only buttons whose IsActif() is true are drawn.
 	/// </summary>
 	void Display_Menu(int type_menu)
 	{
@@ -342,11 +340,11 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 
 		switch (type_menu)
 		{
-			case 1:
+			case List_bt_menu.type_Menu_main:
 				menu = Menu_main;
 				Button_template = Button_Template_MenuMain;
 				break;
-			case 2:
+			case List_bt_menu.type_Menu_centralize:
 				menu = Menu_centralize;
 				Button_template = Button_Template_MenuCentralize;
 				NB_item = Menu_centralize.Count;
@@ -359,15 +357,15 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 					panel_centralize_list.GetComponent<RectTransform>().sizeDelta = new Vector2(sizePanel.sizeDelta.x, 35*NB_item);
 				}
 				break;
-			case 3:
+			case List_bt_menu.type_Menu_anims:
 				menu = Menu_anims;
 				Button_template = Button_Template_MenuAnims;
 				break;
-			case 4:
+			case List_bt_menu.type_Menu_anims_dance:
 				menu = Menu_anims_dance;
 				Button_template = Button_Template_MenuAnims;
 				break;
-			case 5:
+			case List_bt_menu.type_Menu_effects:
 				menu = Menu_effects;
 				Button_template = Button_Template_MenuEffects;
 				// Effects and spell effects share one scrollbar, shown only above 6 entries.
@@ -380,7 +378,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 					Scrollbar_effects.SetActive(false);
 				}
 				break;
-			case 9:
+			case List_bt_menu.type_Menu_effets_spells:
 				menu = Menu_effects_spells;
 				Button_template = Button_Template_MenuEffects;
 				if (Menu_effects_spells.Count > 6)
@@ -392,7 +390,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 					Scrollbar_effects.SetActive(false);
 				}
 				break;
-			case 6:
+			case List_bt_menu.type_Menu_mounts:
 				menu = Menu_mounts;
 				Button_template = Button_Template_MenuMounts;
 				if (Menu_mounts.Count > 6)
@@ -404,15 +402,15 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 					Scrollbar_mounts.SetActive(false);
 				}
 				break;
-			case 7:
+			case List_bt_menu.type_Menu_quit_confirm:
 				menu = Menu_quit;
 				Button_template = Button_Template_MenuConfirm;
 				break;
-			case 8:
+			case List_bt_menu.type_Menu_init_pos_vessels:
 				menu = Menu_init_pos_vessels;
 				Button_template = Button_Template_MenuInitPosVessel;
 				break;
-			case 10:
+			case List_bt_menu.type_Menu_SceneTeleport:
 				menu = Menu_SceneTeleport;
 				Button_template = Button_Template_MenuSceneTeleport;
 				// Teleport and lofts share one scrollbar, shown only above 15 entries.
@@ -425,7 +423,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 					Scrollbar_teleport.SetActive(false);
 				}
 				break;
-			case 11:
+			case List_bt_menu.type_Menu_SceneTeleport_lofts:
 				menu = Menu_SceneTeleport_Lofts;
 				Button_template = Button_Template_MenuSceneTeleport;
 				if (Menu_SceneTeleport_Lofts.Count > 15)
@@ -437,7 +435,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 					Scrollbar_teleport.SetActive(false);
 				}
 				break;
-			case 12:
+			case List_bt_menu.type_Menu_AccessScene:
 				menu = Menu_AccessScene;
 				Button_template = Button_Template_AccessScene;
 				break;
@@ -541,7 +539,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 			}
 		}
 		// activer menu main
-		Display_Menu(1);
+		Display_Menu(List_bt_menu.type_Menu_main);
 
 	}
 
@@ -579,8 +577,8 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 		controller.Update_Button_screen();
 
 		// The chat controller keeps a handle on the chat button's text; since buttons are
-		// recreated on every Display_Menu(1), this handle is refreshed each time the main menu is
-		// rebuilt.
+		// recreated on every Display_Menu of the main menu, this handle is refreshed each time the
+		// main menu is rebuilt.
 		if (button.Name.Equals(Menu_Main_bt_Chat))
 		{
 			controler_chat_PC.setBTChatText(controller.ButtonText);
@@ -589,7 +587,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 		// SetParent keeps world position, so the scale is set again after reparenting: the main
 		// menu forces unit scale, other menus copy the template's scale.
 		btn_real_menu.transform.SetParent(Button_Template.transform.parent);
-		if (type_menu == 1)
+		if (type_menu == List_bt_menu.type_Menu_main)
 		{
 			btn_real_menu.transform.localScale = new Vector3(1, 1, 1);
 		}
@@ -607,14 +605,14 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 	{
 		var button = Menu_main.get_button(name);
 		button.SetIsOn(!button.IsOn);
-		ButtonClicked(1, name);
+		ButtonClicked(List_bt_menu.type_Menu_main, name);
 	}
 
 	public override void Clic_bt_effect(String name)
 	{
 		var button = Menu_effects.get_button(name);
 		button.SetIsOn(!button.IsOn);
-		ButtonClicked(5, name);
+		ButtonClicked(List_bt_menu.type_Menu_effects, name);
 	}
 
 	public override void MAJ_bts_spells(string nom_bt_active)
@@ -623,7 +621,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 
 		if (Panel_MenuEffects.activeSelf)
 		{
-			Display_Menu(9);
+			Display_Menu(List_bt_menu.type_Menu_effets_spells);
 		}
 	}
 
@@ -640,7 +638,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 				Panel_MenuMounts.SetActive(false);
 				btn_mount_menu.SetIsOn(!btn_mount_menu.IsOn);
 			}
-			Display_Menu(1);
+			Display_Menu(List_bt_menu.type_Menu_main);
 		}
 
 	}
@@ -662,8 +660,8 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 					Panel_MenuAnims.SetActive(false);
 					Menu_main.get_button(Menu_Main_bt_Player_Anims).SetIsOn(false); 
 				}
-			Display_Menu(3); 
-			Display_Menu(1);
+			Display_Menu(List_bt_menu.type_Menu_anims); 
+			Display_Menu(List_bt_menu.type_Menu_main);
 		}
 	}
 
@@ -679,7 +677,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 		{
 			string nom_unity = scene_ctrler.get_nom_scene_UNITY(nom_affiche);
 			init_Menu_AccessScene();
-			Display_Menu(12);
+			Display_Menu(List_bt_menu.type_Menu_AccessScene);
 			fermer_menus();
 			AccessSceneController controller = Panel_AccessScene.GetComponent<AccessSceneController>();
 			controller.afficher_panel_access(nom_affiche, nom_unity);
@@ -697,7 +695,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 		base.MAJ_Bt_Mount(nom, on);
 		if (Panel_MenuMounts.activeSelf)
 		{
-			Display_Menu(6);
+			Display_Menu(List_bt_menu.type_Menu_mounts);
 		}
 	}
 
@@ -706,7 +704,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 		base.MAJ_Bt_Effect(nom, on);
 		if (Panel_MenuEffects.activeSelf)
 		{
-			Display_Menu(5);
+			Display_Menu(List_bt_menu.type_Menu_effects);
 		}
 	}
 
@@ -797,8 +795,8 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 	/// </summary>
 	public void init_and_display_PosVessels_Menu(string nom_vessel)
 	{
-		Menu_init_pos_vessels.Add_bt_menu(nom_vessel, 2);
-		Display_Menu(8);
+		Menu_init_pos_vessels.Add_bt_menu(nom_vessel, Button_menu.TYPE_BOUTON_1COUP);
+		Display_Menu(List_bt_menu.type_Menu_init_pos_vessels);
 	}
 
 	/// <summary>
@@ -810,7 +808,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 		Menu_init_pos_vessels.Clear();
 		Button_Template_MenuInitPosVessel.SetActive(false);
 		Menu_init_pos_vessels.setTitle("Vessels :");
-		Menu_init_pos_vessels.setTypeMenu(8);
+		Menu_init_pos_vessels.setTypeMenu(List_bt_menu.type_Menu_init_pos_vessels);
 
 		VesselController vesselctrl = UnityEngine.GameObject.FindGameObjectWithTag("ntwkCtrl").GetComponent<VesselController>();
 		vesselctrl.ask_list_vessels_in_zone();
@@ -969,7 +967,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 	protected override void MAJ_Menu_centralize()
 	{
 		base.MAJ_Menu_centralize();
-		Display_Menu(2);
+		Display_Menu(List_bt_menu.type_Menu_centralize);
 	}
 
 
@@ -1033,15 +1031,15 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 
 
      /// <summary>
-     /// Central click handler; menu_parent uses the same numbers as Display_Menu, and nom is the
-     /// button name.
+     /// Central click handler; menu_parent is the List_bt_menu type, as for Display_Menu, and nom
+     /// is the button name.
      /// </summary>
      public override void ButtonClicked(int menu_parent, String nom)
     {
 		Debug.Log(nom + " button clicked.");
         switch (menu_parent)
         {
-            case 1:
+            case List_bt_menu.type_Menu_main:
                 switch (nom)
                 {
                     case Menu_Main_bt_Chat:
@@ -1053,7 +1051,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
                             {
                                 Panel_MenuOptions.SetActive(false);
                                 Menu_main.get_button(Menu_Main_bt_Options).SetIsOn(false);
-                                Display_Menu(1);
+                                Display_Menu(List_bt_menu.type_Menu_main);
                             }
                             Panel_Chat.SetActive(true);
 							controler_chat_PC.initButtonChatColor();
@@ -1070,7 +1068,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
                         {
                             init_Centralize_Menu();
                             fermer_menus();
-                            Display_Menu(2);
+                            Display_Menu(List_bt_menu.type_Menu_centralize);
                             launch_menu_centralize();
 							// While the centralize panel is open, the player camera is turned off;
 							// it is turned back on when the panel closes.
@@ -1088,7 +1086,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
                         if (Menu_main.get_button(Menu_Main_bt_SceneTeleport).IsOn)
                         {
                             init_SceneTeleport_Menu();
-                            Display_Menu(10);
+                            Display_Menu(List_bt_menu.type_Menu_SceneTeleport);
                             fermer_menus();
                             Panel_MenuSceneTeleport.SetActive(true);
                         }
@@ -1105,7 +1103,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
                             {
                                 Panel_Chat.SetActive(false);
                                 Menu_main.get_button(Menu_Main_bt_Chat).SetIsOn(false);
-                                Display_Menu(1);
+                                Display_Menu(List_bt_menu.type_Menu_main);
                             }
                             Panel_MenuOptions.SetActive(true);
                             Panel_profile.SetActive(false);
@@ -1129,7 +1127,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 
                             
                             fermer_menus();
-                            Display_Menu(3);
+                            Display_Menu(List_bt_menu.type_Menu_anims);
                             Panel_MenuAnims.SetActive(true);
                         }
                         else
@@ -1144,7 +1142,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
                         if (Menu_main.get_button(Menu_Main_bt_Effects).IsOn)
                         {                            
                             fermer_menus();
-                            Display_Menu(5);
+                            Display_Menu(List_bt_menu.type_Menu_effects);
                             Panel_MenuEffects.SetActive(true);
                         }
                         else
@@ -1157,7 +1155,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
                         if (Menu_main.get_button(Menu_Main_bt_Mounts).IsOn)
                         {
                             fermer_menus(); 
-                            Display_Menu(6);
+                            Display_Menu(List_bt_menu.type_Menu_mounts);
                             Panel_MenuMounts.SetActive(true);
 
                         }
@@ -1203,7 +1201,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
                             nom_vehicule = string.Empty;
                         }
                         MAJ_bt_seatOff(Menu_Main_bt_FlyingObject_seat, true);
-                        Display_Menu(1);
+                        Display_Menu(List_bt_menu.type_Menu_main);
                         break;
                     case Menu_Main_bt_Home:
                         Clic_bt_seatOff();
@@ -1214,7 +1212,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
                         {
                             fermer_menus();
                             init_Menu_Quit();
-                            Display_Menu(7);
+                            Display_Menu(List_bt_menu.type_Menu_quit_confirm);
                             Panel_Confirm.SetActive(true);
                         }
 
@@ -1237,11 +1235,11 @@ public class InterfaceMenuController_PC : InterfaceMenuController
                         break;
                 }
                 break;
-            case 3:// "anims":
+            case List_bt_menu.type_Menu_anims:
                 switch (nom)
                 {
                     case Menu_Anims_AV_bt_Anim1:
-                        Display_Menu(4);
+                        Display_Menu(List_bt_menu.type_Menu_anims_dance);
                         break;
                     default:
                         string title = Menu_anims.getTitle();
@@ -1267,7 +1265,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
                         break; // end default
                 }
                 break;
-            case 4://"dance animations":
+            case List_bt_menu.type_Menu_anims_dance:
                 int no_anim = Menu_anims_dance.get_no_button(nom);
                 AvatarAnimController parent_local_player_dance = GameObject.Find("LocalPlayer").GetComponentInChildren<AvatarAnimController>();
                 if (parent_local_player_dance)
@@ -1275,25 +1273,25 @@ public class InterfaceMenuController_PC : InterfaceMenuController
                     parent_local_player_dance.Jouer_Animation("Danse", no_anim);
                 }
                 break;
-            case 2://"centralize":
+            case List_bt_menu.type_Menu_centralize:
                 Player player_select = get_player_in_list(nom);
                 classe_centralize.PrepareTransfert(player_select);
                 break;
-            case 10://"Scene teleport":
+            case List_bt_menu.type_Menu_SceneTeleport:
                 switch (nom)
                 {
                     case Menu_Scenes_bt_SceneTeleport_Lofts:
-                        Display_Menu(11);
+                        Display_Menu(List_bt_menu.type_Menu_SceneTeleport_lofts);
                         break;
                     default:
                         acceder_a_scene(nom);
                         break;
                 }
                 break;
-            case 11://"Scene teleport lofts":
+            case List_bt_menu.type_Menu_SceneTeleport_lofts:
                 acceder_a_scene(nom);
                 break;
-            case 12://"access scene":
+            case List_bt_menu.type_Menu_AccessScene:
                 AccessSceneController controller = Panel_AccessScene.GetComponent<AccessSceneController>();
                 switch (nom)
                 {
@@ -1305,11 +1303,11 @@ public class InterfaceMenuController_PC : InterfaceMenuController
                         break;
                 }
                 break;
-            case 8://"init position vessels":
+            case List_bt_menu.type_Menu_init_pos_vessels:
                 VesselController vesselctrl = UnityEngine.GameObject.FindGameObjectWithTag("ntwkCtrl").GetComponent<VesselController>();
                 vesselctrl.initialiserPositionVessel(nom);
                 break;
-            case 5://"Effects":
+            case List_bt_menu.type_Menu_effects:
                 switch (nom)
                 {
                     case Menu_Effects_bt_OBE:
@@ -1323,7 +1321,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
                         }
                         break;
                     case Menu_Effects_bt_Spells:
-                        Display_Menu(9);
+                        Display_Menu(List_bt_menu.type_Menu_effets_spells);
                         break;
                     default:
                             classe_spells_2.lancer_spell(nom);
@@ -1331,14 +1329,14 @@ public class InterfaceMenuController_PC : InterfaceMenuController
                     
                 }
                 break;
-            case 9://"effets spells":
+            case List_bt_menu.type_Menu_effets_spells:
 				int no_spell = Menu_effects_spells.get_no_button(nom);
                 MAJ_bts_spells(nom);
                 // Button numbers start at 1 while the spell index starts at 0, so button 1
                 // launches spell 0.
                 classe_spells_2.lancer_spell_perso(no_spell-1);
                 break;
-             case 6: //"Menu_mounts":
+             case List_bt_menu.type_Menu_mounts:
 					classe_spells_2.lancer_spell(nom);
 					// Launching a mount spell hides that mount's "_seat" main button if it was
 					// shown; that button must exist in the main menu or this throws.
@@ -1347,13 +1345,13 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 					{
 						Menu_main.get_button(key_bt_seat).SetActif(false);
 						MAJ_menu_anims();
-                        Display_Menu(1);
+                        Display_Menu(List_bt_menu.type_Menu_main);
 					}
 
 
 
                 break; 
-            case 7://"Confirm Quit Menu":
+            case List_bt_menu.type_Menu_quit_confirm:
                 switch (nom)
                 {
                     case "Cancel":
