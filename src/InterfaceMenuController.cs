@@ -420,32 +420,32 @@ public class InterfaceMenuController : MonoBehaviour {
         Menu_anims_dance.setTypeMenu(List_bt_menu.type_Menu_anims_dance);
         if(StaticSwitches.avatarGenre.Equals("M"))
         {
-            Menu_anims_dance.Add_bt_menu("Salsa", Button_menu.TYPE_BOUTON_1COUP);
+            Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_H_bt_Dance1, Button_menu.TYPE_BOUTON_1COUP);
             Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_H_bt_Dance2, Button_menu.TYPE_BOUTON_1COUP);
-            Menu_anims_dance.Add_bt_menu("Onplace", Button_menu.TYPE_BOUTON_1COUP);
-            Menu_anims_dance.Add_bt_menu("Rumba", Button_menu.TYPE_BOUTON_1COUP);
-            Menu_anims_dance.Add_bt_menu("Sautille", Button_menu.TYPE_BOUTON_1COUP);
-            Menu_anims_dance.Add_bt_menu("Jackson", Button_menu.TYPE_BOUTON_1COUP);
-            Menu_anims_dance.Add_bt_menu("Moonwalk", Button_menu.TYPE_BOUTON_1COUP);
-            Menu_anims_dance.Add_bt_menu("Disco", Button_menu.TYPE_BOUTON_1COUP);
+            Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_H_bt_Dance3, Button_menu.TYPE_BOUTON_1COUP);
+            Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_H_bt_Dance4, Button_menu.TYPE_BOUTON_1COUP);
+            Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_H_bt_Dance5, Button_menu.TYPE_BOUTON_1COUP);
+            Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_H_bt_Dance6, Button_menu.TYPE_BOUTON_1COUP);
+            Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_H_bt_Dance7, Button_menu.TYPE_BOUTON_1COUP);
+            Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_H_bt_Dance8, Button_menu.TYPE_BOUTON_1COUP);
             Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_H_bt_Dance9, Button_menu.TYPE_BOUTON_1COUP);
             Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_H_bt_Dance10, Button_menu.TYPE_BOUTON_1COUP);
             Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_H_bt_Dance11, Button_menu.TYPE_BOUTON_1COUP);
-            Menu_anims_dance.Add_bt_menu("Valse", Button_menu.TYPE_BOUTON_1COUP);
+            Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_H_bt_Dance12, Button_menu.TYPE_BOUTON_1COUP);
         }
         else
         {
             Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_F_bt_Dance1, Button_menu.TYPE_BOUTON_1COUP);
-            Menu_anims_dance.Add_bt_menu("Salsa", Button_menu.TYPE_BOUTON_1COUP);
-            Menu_anims_dance.Add_bt_menu("Onplace", Button_menu.TYPE_BOUTON_1COUP);
-            Menu_anims_dance.Add_bt_menu("Rumba", Button_menu.TYPE_BOUTON_1COUP);
-            Menu_anims_dance.Add_bt_menu("Sautille", Button_menu.TYPE_BOUTON_1COUP);
-            Menu_anims_dance.Add_bt_menu("Jackson", Button_menu.TYPE_BOUTON_1COUP);
-            Menu_anims_dance.Add_bt_menu("Moonwalk", Button_menu.TYPE_BOUTON_1COUP);
-            Menu_anims_dance.Add_bt_menu("Disco", Button_menu.TYPE_BOUTON_1COUP);
+            Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_F_bt_Dance2, Button_menu.TYPE_BOUTON_1COUP);
+            Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_F_bt_Dance3, Button_menu.TYPE_BOUTON_1COUP);
+            Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_F_bt_Dance4, Button_menu.TYPE_BOUTON_1COUP);
+            Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_F_bt_Dance5, Button_menu.TYPE_BOUTON_1COUP);
+            Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_F_bt_Dance6, Button_menu.TYPE_BOUTON_1COUP);
+            Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_F_bt_Dance7, Button_menu.TYPE_BOUTON_1COUP);
+            Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_F_bt_Dance8, Button_menu.TYPE_BOUTON_1COUP);
             Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_F_bt_Dance9, Button_menu.TYPE_BOUTON_1COUP);
             Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_F_bt_Dance10, Button_menu.TYPE_BOUTON_1COUP);
-            Menu_anims_dance.Add_bt_menu("Valse", Button_menu.TYPE_BOUTON_1COUP);
+            Menu_anims_dance.Add_bt_menu(Menu_Anims_Dance_AV_F_bt_Dance11, Button_menu.TYPE_BOUTON_1COUP);
         }
     }
 

@@ -629,7 +629,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 		case List_bt_menu.type_Menu_quit_confirm :
 			switch (nom) {
 
-			case "Cancel" :
+			case Menu_Confirm_Quit_bt_Cancel :
 				fermer_menu ();
 				break;
 
@@ -692,7 +692,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 				accesscontroller.confirm ();
 				break;
 				
-			case "Cancel" :
+			case Menu_AccessScene_bt_Cancel :
 				accesscontroller.cancel ();
 				break;
 			}

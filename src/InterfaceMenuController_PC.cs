@@ -1298,7 +1298,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
                     case Menu_AccessScene_bt_Confirm:
                         controller.confirm();
                         break;
-                    case "Cancel":
+                    case Menu_AccessScene_bt_Cancel:
                         controller.cancel();
                         break;
                 }
@@ -1354,7 +1354,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
             case List_bt_menu.type_Menu_quit_confirm:
                 switch (nom)
                 {
-                    case "Cancel":
+                    case Menu_Confirm_Quit_bt_Cancel:
                         Panel_Confirm.SetActive(false);
                         break;
                     case Menu_Confirm_Quit_bt_Confirm:
