@@ -125,7 +125,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 		foreach (Button_menu b in Menu_AccessScene) {
 
 			if (b.IsActif()) {
-				GameObject button = (GameObject)Instantiate (Button_Template_AccessScene);
+				GameObject button = Instantiate (Button_Template_AccessScene);
 				button.SetActive (true);
 				button.tag = "Bouton_menu";
 
@@ -262,9 +262,9 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 
 		float menu_height = 420;
 
-		RectTransform rect = (RectTransform) PanelMenu.GetComponent<RectTransform> ();
-		RectTransform rect_v = (RectTransform) Panel_MenuVestiaire.GetComponent<RectTransform> ();
-		RectTransform rect_z = (RectTransform) Panel_zapette.GetComponent<RectTransform> ();
+		RectTransform rect = PanelMenu.GetComponent<RectTransform> ();
+		RectTransform rect_v = Panel_MenuVestiaire.GetComponent<RectTransform> ();
+		RectTransform rect_z = Panel_zapette.GetComponent<RectTransform> ();
 
 		if (current_orientation == orientation_horizontal) {
 			menu_height = menu_height - 100;
@@ -294,7 +294,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 
 	private void Add_button_to_screen_menu(Button_menu button) {
 
-		GameObject buttonG = (GameObject) Instantiate (Button_Template);
+		GameObject buttonG = Instantiate (Button_Template);
 		buttonG.SetActive (true);
 		buttonG.tag = "Bouton_menu";
 
@@ -520,7 +520,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 					var_c.Jouer_Animation("Anim", noAnime);
 				} else {
 					AvatarAnimController var_c = GameObject.Find ("LocalPlayer").GetComponentInChildren<AvatarAnimController> ();
-					if ((bool)var_c) {
+					if (var_c) {
 						var_c.Jouer_Animation("PAnim", noAnime);
 					}
 				}
@@ -542,7 +542,7 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 				int noAnimX = Menu_anims_dance.get_no_button (nom);
 				
 				AvatarAnimController var_d = GameObject.Find ("LocalPlayer").GetComponentInChildren<AvatarAnimController> ();
-				if ((bool)var_d) {
+				if (var_d) {
 					var_d.Jouer_Animation("Danse", noAnimX);
 				}
 				

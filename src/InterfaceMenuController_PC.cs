@@ -567,7 +567,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 	{
 		// Each clone is tagged "Bouton_menu" right away so the next Display_Menu on the same panel
 		// can find and remove it.
-		GameObject btn_real_menu = Instantiate(Button_Template) as GameObject;
+		GameObject btn_real_menu = Instantiate(Button_Template);
 		btn_real_menu.SetActive(true);
 		btn_real_menu.tag = "Bouton_menu";
 
@@ -910,7 +910,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 		// The template is activated only while cloning so the clone is active, then hidden again.
 		Panel_profile_player_Template.SetActive(true);
 		Transform panelAllPlayers_list_transform = Panel_profile_player_Template.transform.parent;
-		GameObject panelPlayerprofile = Instantiate(Panel_profile_player_Template) as GameObject;
+		GameObject panelPlayerprofile = Instantiate(Panel_profile_player_Template);
 		panelPlayerprofile.transform.parent = panelAllPlayers_list_transform;
 		panelPlayerprofile.tag = "ProfilePlayer";
 
@@ -950,7 +950,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 		playerList.Add(new Player { username = user, sfs_ID = sfs_id, room_ID = room_id });
 		if (playerList.Count == nb_joueurs)
 		{
-			playerList = playerList.OrderBy(un_player => un_player.username).ToList<Player>();
+			playerList = playerList.OrderBy(un_player => un_player.username).ToList();
 			MAJ_Menu_centralize();
 
 			if (playerList.Count > 15)

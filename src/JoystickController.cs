@@ -13,7 +13,7 @@ public class JoystickController : MonoBehaviour {
 	void Start () {
 		game_controller = GameObject.FindWithTag ("ntwkCtrl");
 
-		((bt_f1 as Button).GetComponent<Image>().sprite) = image_bt_clicked;
+		bt_f1.GetComponent<Image>().sprite = image_bt_clicked;
 		game_controller.GetComponentInChildren<Vitesse> ().vitesse_f1 ();
 	}
 
@@ -27,32 +27,32 @@ public class JoystickController : MonoBehaviour {
 
 	void init_images_buttons_speed(){
 
-		((bt_f1 as Button).GetComponent<Image>().sprite) = image_bt;
-		((bt_f2 as Button).GetComponent<Image>().sprite) = image_bt;
-		((bt_f3 as Button).GetComponent<Image>().sprite) = image_bt;
-		((bt_f4 as Button).GetComponent<Image>().sprite) = image_bt;
+		bt_f1.GetComponent<Image>().sprite = image_bt;
+		bt_f2.GetComponent<Image>().sprite = image_bt;
+		bt_f3.GetComponent<Image>().sprite = image_bt;
+		bt_f4.GetComponent<Image>().sprite = image_bt;
 	}
 
 	public void button_speed_clicked(string text) {
 		switch (text) {
 		case "1" :
 			init_images_buttons_speed ();
-			((bt_f1 as Button).GetComponent<Image>().sprite) = image_bt_clicked;
+			bt_f1.GetComponent<Image>().sprite = image_bt_clicked;
 			game_controller.GetComponentInChildren<Vitesse>().vitesse_f1 ();
 			break;
 		case "2" :
 			init_images_buttons_speed ();
-			((bt_f2 as Button).GetComponent<Image>().sprite) = image_bt_clicked;
+			bt_f2.GetComponent<Image>().sprite = image_bt_clicked;
 			game_controller.GetComponentInChildren<Vitesse>().vitesse_f2 ();
 			break;
 		case "3" :
 			init_images_buttons_speed ();
-			((bt_f3 as Button).GetComponent<Image>().sprite) = image_bt_clicked;
+			bt_f3.GetComponent<Image>().sprite = image_bt_clicked;
 			game_controller.GetComponentInChildren<Vitesse>().vitesse_f3 ();
 			break;
 		case "4" :
 			init_images_buttons_speed ();
-			((bt_f4 as Button).GetComponent<Image>().sprite) = image_bt_clicked;
+			bt_f4.GetComponent<Image>().sprite = image_bt_clicked;
 			game_controller.GetComponentInChildren<Vitesse>().vitesse_f4 ();
 			break;
 		}

@@ -919,14 +919,14 @@ public class SpellController : MonoBehaviour {
                         // when linked is 2; otherwise pspell stays null.
                         if (linked == 2)
                         {
-                            float x = (float)dataObj.GetFloat("X");
-                            float y = (float)dataObj.GetFloat("Y");
-                            float z = (float)dataObj.GetFloat("Z");
+                            float x = dataObj.GetFloat("X");
+                            float y = dataObj.GetFloat("Y");
+                            float z = dataObj.GetFloat("Z");
 
-                            float rx = (float)dataObj.GetFloat("T");
-                            float ry = (float)dataObj.GetFloat("U");
-                            float rz = (float)dataObj.GetFloat("V");
-                            float rw = (float)dataObj.GetFloat("W");
+                            float rx = dataObj.GetFloat("T");
+                            float ry = dataObj.GetFloat("U");
+                            float rz = dataObj.GetFloat("V");
+                            float rw = dataObj.GetFloat("W");
 
                             Vector3 posVehicle = new Vector3(x, y, z);
                             Quaternion rotVehicle = new Quaternion(rx, ry, rz, rw);
@@ -955,14 +955,14 @@ public class SpellController : MonoBehaviour {
                     }
                     else
                     {
-                        float x = (float)dataObj.GetFloat("X");
-                        float y = (float)dataObj.GetFloat("Y");
-                        float z = (float)dataObj.GetFloat("Z");
+                        float x = dataObj.GetFloat("X");
+                        float y = dataObj.GetFloat("Y");
+                        float z = dataObj.GetFloat("Z");
 
-                        float rx = (float)dataObj.GetFloat("T");
-                        float ry = (float)dataObj.GetFloat("U");
-                        float rz = (float)dataObj.GetFloat("V");
-                        float rw = (float)dataObj.GetFloat("W");
+                        float rx = dataObj.GetFloat("T");
+                        float ry = dataObj.GetFloat("U");
+                        float rz = dataObj.GetFloat("V");
+                        float rw = dataObj.GetFloat("W");
 
                         Vector3 posVehicle = new Vector3(x, y, z);
                         Quaternion rotVehicle = new Quaternion(rx, ry, rz, rw);

@@ -381,7 +381,7 @@ public class VehiculeSeatController : MonoBehaviour
 	{
 		string currentAnimMvnt = "";
 		AnimController animController = vehicule.GetComponent<AnimController>();
-		if ((bool)animController)
+		if (animController)
 		{
 			currentAnimMvnt = "" + animController.get_no_current_anim_mvnt();
 		}
