@@ -511,7 +511,6 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 				break;
 
 			default :
-				string nom_menu = Menu_anims.getTitle ();
 				int noAnime = Menu_anims.get_no_button (nom);
 				
 				

@@ -324,8 +324,7 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 
 	void init_global_spells_menu()
 	{
-		GameObject panel_globalspells = Panel_Liste_Global_Spells;
-		panel_globalspells.GetComponent<ListGloabalSpellsController>().reinitialiser();
+		Panel_Liste_Global_Spells.GetComponent<ListGloabalSpellsController>().reinitialiser();
 	}
 
 	/// <summary>
@@ -916,8 +915,8 @@ public class InterfaceMenuController_PC : InterfaceMenuController
 
 		Panel_profile_player_Template.SetActive(false);
 
-		GameObject photoplayer = panelPlayerprofile.transform.Find("PlayerPhoto").gameObject; ;
-		GameObject namePlayer = panelPlayerprofile.transform.Find("PlayerName").gameObject; ;
+		GameObject photoplayer = panelPlayerprofile.transform.Find("PlayerPhoto").gameObject;
+		GameObject namePlayer = panelPlayerprofile.transform.Find("PlayerName").gameObject;
 		namePlayer.GetComponent<Text>().text = username;
 		ProfileController.download_photo_Player_list_profiles(this, photoplayer, username, avtype, genre, SFS2X_Connection.Connection);
 
@@ -1242,7 +1241,6 @@ public class InterfaceMenuController_PC : InterfaceMenuController
                         Display_Menu(List_bt_menu.type_Menu_anims_dance);
                         break;
                     default:
-                        string title = Menu_anims.getTitle();
                         int no = Menu_anims.get_no_button(nom);
 
                         // While seated in a vehicle, the anim plays on the vehicle rather than on

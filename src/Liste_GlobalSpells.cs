@@ -226,7 +226,7 @@ public class Spell_classique : GlobalSpell
 		}
 
 		if (particules != null && particule_on) {
-			GameObject particules_instance = SpellController.instancier_spell (particules, position_spell_obj.position, position_spell_obj.rotation);
+			SpellController.instancier_spell (particules, position_spell_obj.position, position_spell_obj.rotation);
 		}
 
 		yield return new WaitForSeconds (delai_temps_apparition);
@@ -263,7 +263,7 @@ public class Spell_classique : GlobalSpell
 
 		if (spell != null) {
 			if (particules != null) {
-				GameObject particules_instance = SpellController.instancier_spell (particules, spell.transform.position, spell.transform.rotation);
+				SpellController.instancier_spell (particules, spell.transform.position, spell.transform.rotation);
 			}
 			SpellController.liste_spells_owners.retirerSpell (spell);
 			SpellController.detruire_spell (spell);
@@ -403,7 +403,7 @@ public class Spell_monture : GlobalSpell
 		}
 
 		if (this.particules != null && particule_on) {
-			GameObject particules_instance = SpellController.instancier_spell (this.particules, position_spell_obj.position, position_spell_obj.rotation);
+			SpellController.instancier_spell (this.particules, position_spell_obj.position, position_spell_obj.rotation);
 			// Here the delay applies only when particles are shown; without them the mount appears
 			// immediately.
 			yield return new WaitForSeconds (delai_temps_apparition);
@@ -467,7 +467,7 @@ public class Spell_monture : GlobalSpell
 
 		if (spell != null) {
 			if (particules != null) {
-				GameObject particules_instance = SpellController.instancier_spell (particules, spell.transform.position, spell.transform.rotation);
+				SpellController.instancier_spell (particules, spell.transform.position, spell.transform.rotation);
 			}
 
 			if (prefab.tag.Equals ("Vessel")) {

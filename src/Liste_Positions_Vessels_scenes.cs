@@ -48,8 +48,7 @@ public class Liste_Positions_Vessels_scenes
 				return;
 			}
 		}
-		Position_spell pos_spell1 = new Position_spell(pos,rot); 
-		ajouter(nom_vessel, pos_spell1, nom_scene);
+		ajouter(nom_vessel, new Position_spell(pos,rot), nom_scene);
 	}
 	
 	public void supprimer(string nom_vessel)

@@ -367,7 +367,6 @@ public class ProfileController : MonoBehaviour {
             //Utilisation du nom du player à la place
             string nom_avatar = StaticSwitches.avatarName;
             nom_avatar = nom_avatar.Replace(' ', '_');
-            string nom_image = Path.GetFileName(FileBrowser.Result);
             // The stored name follows the player's name, not the chosen file, because the server
             // images are looked up by player name.
             string nom_image2 = nom_avatar + ".jpg";
@@ -379,8 +378,7 @@ public class ProfileController : MonoBehaviour {
             // files of its folder are left as they are.
             resize_image(FileBrowser.Result, path_image2);
 
-            string path2 = Path.Combine(path, nom_image2);
-            Sprite image_profile_sprite = LoadNewSprite(path2);
+            Sprite image_profile_sprite = LoadNewSprite(path_image2);
 
             image_profil.GetComponent<Image>().sprite = image_profile_sprite;
 
@@ -398,7 +396,7 @@ public class ProfileController : MonoBehaviour {
         }
         
         // Remembered so that the next call can delete this copy.
-        chemin_photo = path2;
+        chemin_photo = path_image2;
         upload_photo_sur_server();
         
     }
@@ -544,10 +542,6 @@ public class ProfileController : MonoBehaviour {
         int xLength = width * height;
         Color[] aColor = new Color[xLength];
 
-        // Each destination pixel covers this many source pixels; for a 400 by 540 source resized
-        // to 200 by 270 that is 2 by 2.
-        Vector2 vPixelSize = new Vector2(vSourceSize.x / width, vSourceSize.y / height);
-
         //*** Loop through destination pixels and process
         Vector2 vCenter = new Vector2();
         for (i = 0; i < xLength; i++)
@@ -559,8 +553,8 @@ public class ProfileController : MonoBehaviour {
             float xY = Mathf.Floor((float)i / width);
 
             //*** Calculate Center
-            vCenter.x = (xX / (float)width) * vSourceSize.x;
-            vCenter.y = (xY / (float)height) * vSourceSize.y;
+            vCenter.x = (xX / width) * vSourceSize.x;
+            vCenter.y = (xY / height) * vSourceSize.y;
 
             //*** Do Center
             //we are using point filtering

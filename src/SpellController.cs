@@ -118,9 +118,7 @@ public class SpellController : MonoBehaviour {
     {
         if (spell != null)
         {
-            Transform transform_vessel = local_player.transform;
-            GameObject playerGO = transform_vessel.gameObject; 
-            Player_properties player_pp = new Player_properties(playerGO, StaticSwitches.sfs_id, StaticSwitches.avatarName, StaticSwitches.levelCode, StaticSwitches.avatarGenre);
+            Player_properties player_pp = new Player_properties(local_player, StaticSwitches.sfs_id, StaticSwitches.avatarName, StaticSwitches.levelCode, StaticSwitches.avatarGenre);
 
             //Si le spell est actif localement :
             if (this.liste_spells_actifs_local.Contains(spell))
@@ -161,9 +159,7 @@ public class SpellController : MonoBehaviour {
     {
         if (spell != null)
         {
-            Transform transform_vessel = local_player.transform;
-            GameObject playerGO = transform_vessel.gameObject;
-            Player_properties player_pp = new Player_properties(playerGO, StaticSwitches.sfs_id, StaticSwitches.avatarName, StaticSwitches.levelCode, StaticSwitches.avatarGenre);
+            Player_properties player_pp = new Player_properties(local_player, StaticSwitches.sfs_id, StaticSwitches.avatarName, StaticSwitches.levelCode, StaticSwitches.avatarGenre);
 
             //Si le spell est actif localement :
             if (this.liste_spells_actifs_local.Contains(spell))
@@ -273,8 +269,7 @@ public class SpellController : MonoBehaviour {
 
     public static GameObject instancier_spell(GameObject prefab, Vector3 position, Quaternion rotation)
     {
-        GameObject instance = Instantiate(prefab, position, rotation) as GameObject;
-        return instance;
+        return Instantiate(prefab, position, rotation);
     }
 
     public static void detruire_spell(GameObject prefab)
@@ -542,9 +537,7 @@ public class SpellController : MonoBehaviour {
         //On desactive tous les spells personnalisé actif :
         foreach (SpellOwner spellO in spell_to_destroy)
         {
-            Transform transform_vessel = local_player.transform;
-            GameObject playerGO = transform_vessel.gameObject;
-            Player_properties player_pp = new Player_properties(playerGO, StaticSwitches.sfs_id, StaticSwitches.avatarName, StaticSwitches.levelCode, StaticSwitches.avatarGenre);
+            Player_properties player_pp = new Player_properties(local_player, StaticSwitches.sfs_id, StaticSwitches.avatarName, StaticSwitches.levelCode, StaticSwitches.avatarGenre);
             GlobalSpell spell_modele = spellO.spell_modele;
             spell_modele.desactiver_spell(player_pp, null);
             this.liste_spells_actifs_local.supprimer_spell(spell_modele);

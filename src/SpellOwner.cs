@@ -247,8 +247,7 @@ public class Liste_SpellOwner
 		if (liste_spells_owners != null) {
 			foreach (SpellOwner spo in liste_spells_owners) {
 				if (spo.spell == vehicule && spo.spell_modele.GetType ().Equals (typeof(Spell_monture))) {
-					string nom = spo.spell_modele.nom;
-					return nom;
+					return spo.spell_modele.nom;
 				}
 			}
 		}

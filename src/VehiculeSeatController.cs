@@ -556,7 +556,6 @@ public class VehiculeSeatController : MonoBehaviour
 
 	private bool check_conditions_particulieres_seatOnVehicule()
 	{
-		bool bool_return = true;
 		Animator animVehicule = vehicule.GetComponent<Animator>();
 		// An animator with no clip playing in layer 0 has nothing to wait for.
 		if (animVehicule && animVehicule.GetCurrentAnimatorClipInfo(0).Length > 0)
@@ -568,7 +567,7 @@ public class VehiculeSeatController : MonoBehaviour
 				return(false);
 			}
 		}	
-		return(bool_return);
+		return(true);
 	}
 
 	protected void set_vehicule_est_un_vaisseau()

@@ -180,8 +180,7 @@ public class VesselController : MonoBehaviour
    
     public GameObject instancier_vessel(Vector3 pos, Quaternion rot)
     {
-        GameObject fs = Instantiate(FlyShipPrefab,  pos, rot);
-        return fs;
+        return Instantiate(FlyShipPrefab, pos, rot);
     }
 
     /// <summary>

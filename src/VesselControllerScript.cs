@@ -271,13 +271,6 @@ public class VesselControllerScript : MonoBehaviour
                     // arrived.
                     if (slid != StaticSwitches.sfs_id /* le joueur local est déjà detaché */)
                     {
-                        string seatStrr = "chair";
-                        if (seatNerr < 10)
-                        {
-                            seatStrr += "0";
-                        }
-                        seatStrr += seatNerr;
-
                         VesselSeatController vsc = Liste_seats[seatNerr].GetComponent<VesselSeatController>();
                         vsc.OffSeat_remote(slid);
                     }
@@ -352,7 +345,6 @@ public class VesselControllerScript : MonoBehaviour
             VesselSeatController vsci = si.GetComponent<VesselSeatController>();
             if (vsci.seatBusy)
             {
-                string sin = si.name;
                 int id = vsci.get_id_seater();
 
                 if (id == StaticSwitches.sfs_id)
@@ -377,7 +369,6 @@ public class VesselControllerScript : MonoBehaviour
                 }
                 else
                 {
-                    string seatNStr = string.Empty + id;
                     vsci.OffSeat_siege_passager(id);
                 }
             }
