@@ -463,10 +463,10 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 				break;
 
 			case Menu_Main_bt_FlyingObject_seat:
-				GameObject toRide1 = GameObject.Find(nom_vehicule);
-				if (toRide1 != null) {
-					DB_SeatOnMyOwnObject vehSC1 = toRide1.GetComponentInChildren<DB_SeatOnMyOwnObject>();
-					vehSC1.OffSeat();
+				GameObject target_flying_ship = GameObject.Find(nom_vehicule);
+				if (target_flying_ship != null) {
+					DB_SeatOnMyOwnObject dbseatmyownobject = target_flying_ship.GetComponentInChildren<DB_SeatOnMyOwnObject>();
+					dbseatmyownobject.OffSeat();
 					nom_vehicule = string.Empty;
 				}
 				MAJ_bt_seatOff (Menu_Main_bt_FlyingObject_seat, true);
@@ -484,8 +484,8 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 
 			default :
 				if (nom.Contains("seat")) {
-					GameObject toRide2 = VehiculeSeatController.vehicule_linked_to_player;
-					if (toRide2 != null) {
+					GameObject vehicule_linked = VehiculeSeatController.vehicule_linked_to_player;
+					if (vehicule_linked != null) {
 						vehicule_seat_script.OffSeat();
 						vehicule_seat_script = null;
 						MAJ_menu_anims ();
@@ -515,12 +515,12 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 				
 				
 				if (VehiculeSeatController.vehicule_linked_to_player != null) {
-					VehiculeAnimController var_c = VehiculeSeatController.vehicule_linked_to_player.GetComponent<VehiculeAnimController> ();
-					var_c.Jouer_Animation("Anim", noAnime);
+					VehiculeAnimController parent_ship = VehiculeSeatController.vehicule_linked_to_player.GetComponent<VehiculeAnimController> ();
+					parent_ship.Jouer_Animation("Anim", noAnime);
 				} else {
-					AvatarAnimController var_c = GameObject.Find ("LocalPlayer").GetComponentInChildren<AvatarAnimController> ();
-					if (var_c) {
-						var_c.Jouer_Animation("PAnim", noAnime);
+					AvatarAnimController parent_local_player = GameObject.Find ("LocalPlayer").GetComponentInChildren<AvatarAnimController> ();
+					if (parent_local_player) {
+						parent_local_player.Jouer_Animation("PAnim", noAnime);
 					}
 				}
 
@@ -538,11 +538,11 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 				break;
 
 			default :
-				int noAnimX = Menu_anims_dance.get_no_button (nom);
+				int no_anim = Menu_anims_dance.get_no_button (nom);
 				
-				AvatarAnimController var_d = GameObject.Find ("LocalPlayer").GetComponentInChildren<AvatarAnimController> ();
-				if (var_d) {
-					var_d.Jouer_Animation("Danse", noAnimX);
+				AvatarAnimController parent_local_player_dance = GameObject.Find ("LocalPlayer").GetComponentInChildren<AvatarAnimController> ();
+				if (parent_local_player_dance) {
+					parent_local_player_dance.Jouer_Animation("Danse", no_anim);
 				}
 				
 				fermer_menu ();
@@ -612,10 +612,10 @@ public class InterfaceMenuController_Android : InterfaceMenuController {
 			default :
 				classe_spells_2.lancer_spell(nom);
 
-				string nomm = nom + "_seat";
+				string key_bt_seat = nom + "_seat";
 
-				if (Menu_main.get_button(nomm).IsActif()) {
-					Menu_main.get_button(nomm).SetActif(false);
+				if (Menu_main.get_button(key_bt_seat).IsActif()) {
+					Menu_main.get_button(key_bt_seat).SetActif(false);
 					MAJ_menu_anims ();
 				}
 

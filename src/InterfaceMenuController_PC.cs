@@ -1221,8 +1221,8 @@ public class InterfaceMenuController_PC : InterfaceMenuController
                         // Rq : Les boutons "Rider" Anims sont traités à part
                         if (nom.Contains("seat"))
                         {
-                            GameObject prefab_vehicule = VehiculeSeatController.vehicule_linked_to_player;
-                            if ((prefab_vehicule != null) && (vehicule_seat_script != null))
+                            GameObject vehicule_linked = VehiculeSeatController.vehicule_linked_to_player;
+                            if ((vehicule_linked != null) && (vehicule_seat_script != null))
                             {
                                 vehicule_seat_script.OffSeat();
                                 vehicule_seat_script = null;

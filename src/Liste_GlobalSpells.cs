@@ -242,9 +242,9 @@ public class Spell_classique : GlobalSpell
 		SpellController.liste_spells_owners.ajouter_spellowner (new SpellOwner (this.nom, spell, this, player_prop.player_ID));
 
 		// The instantiated prefab needs an MA_SpellOwner component, or this line throws.
-		MA_SpellOwner myScript1 = spell.GetComponent<MA_SpellOwner>();
-		myScript1.ownerCode = player_prop.player_ID;
-		myScript1.ownerName = player_prop.player_name;
+		MA_SpellOwner spellOwner = spell.GetComponent<MA_SpellOwner>();
+		spellOwner.ownerCode = player_prop.player_ID;
+		spellOwner.ownerName = player_prop.player_name;
 
 		// Parenting happens after placement, so the world pose is kept and the spell then follows
 		// the player.
@@ -429,9 +429,9 @@ public class Spell_monture : GlobalSpell
 			SpellController.liste_spells_owners.ajouter_spellowner (new SpellOwner (this.nom, spell, this, player_prop.player_ID));
 		}
 
-		MA_SpellOwner myScript1 = spell.GetComponent<MA_SpellOwner>();
-		myScript1.ownerCode = player_prop.player_ID;
-		myScript1.ownerName = player_prop.player_name;
+		MA_SpellOwner spellOwner = spell.GetComponent<MA_SpellOwner>();
+		spellOwner.ownerCode = player_prop.player_ID;
+		spellOwner.ownerName = player_prop.player_name;
 
 		// linked == 1 on a remote cast means the owner is already mounted, so the mount snaps onto
 		// the avatar and seats it.

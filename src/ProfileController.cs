@@ -369,16 +369,16 @@ public class ProfileController : MonoBehaviour {
             nom_avatar = nom_avatar.Replace(' ', '_');
             // The stored name follows the player's name, not the chosen file, because the server
             // images are looked up by player name.
-            string nom_image2 = nom_avatar + ".jpg";
+            string nom_image = nom_avatar + ".jpg";
 
             string path = Path.GetTempPath();
-            string path_image2 = Path.Combine(path, nom_image2);
+            string path_image = Path.Combine(path, nom_image);
 
             // Writes a 200 by 270 JPG into the temporary folder, so the original and the other
             // files of its folder are left as they are.
-            resize_image(FileBrowser.Result, path_image2);
+            resize_image(FileBrowser.Result, path_image);
 
-            Sprite image_profile_sprite = LoadNewSprite(path_image2);
+            Sprite image_profile_sprite = LoadNewSprite(path_image);
 
             image_profil.GetComponent<Image>().sprite = image_profile_sprite;
 
@@ -396,7 +396,7 @@ public class ProfileController : MonoBehaviour {
         }
         
         // Remembered so that the next call can delete this copy.
-        chemin_photo = path_image2;
+        chemin_photo = path_image;
         upload_photo_sur_server();
         
     }

@@ -360,9 +360,9 @@ public class VesselControllerScript : MonoBehaviour
                     {
                         update_position_quand_seatoff = false;
                     }
-                    GameObject cam1 = GameObject.FindWithTag("GlobalInterfaceController");
-                    GlobalInterfaceController GIC1 = cam1.GetComponent<GlobalInterfaceController>();
-                    GIC1.current_interface_controller.Clic_bt_seatOff();
+                    GameObject globCtrller = GameObject.FindWithTag("GlobalInterfaceController");
+                    GlobalInterfaceController globInterfCtrl = globCtrller.GetComponent<GlobalInterfaceController>();
+                    globInterfCtrl.current_interface_controller.Clic_bt_seatOff();
                     update_position_quand_seatoff = store_updt_lock;
 
                     /* et il restera geler en fin de step le temps ou l'objet est detruit dans l'update suivante par le post setup du vessel loco */
